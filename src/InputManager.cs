@@ -1,0 +1,36 @@
+using UnityEngine;
+using UnityEngine.InputSystem;
+
+public class InputManager : MonoBehaviour
+{
+    public static InputManager instance;
+    
+    [HideInInspector]
+    public Controls controls;
+    [HideInInspector]
+    public PlayerInput playerInput;
+
+    private void Awake()
+    {
+        // Only the first instance registers itself. Later ones are not destroyed and still create
+        // their own Controls.
+        if (instance == null)
+        {
+            instance = this;
+        }
+
+        // Created in Awake because OnEnable runs right after it and enables these controls.
+        controls = new Controls();
+        playerInput = GetComponent<PlayerInput>();
+    }
+
+    private void OnEnable()
+    {
+        controls.Enable();
+    }
+
+    private void OnDisable()
+    {
+        controls.Disable();
+    }
+}

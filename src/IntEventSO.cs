@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+/// <summary>
+/// Channel asset that passes an int to every subscriber of this shared asset.
+/// </summary>
+[CreateAssetMenu(fileName = "New Int Event", menuName = "Events/Int Event")]
+public class IntEventSO : ScriptableObject
+{
+    public event UnityAction<int> OnEventRaised;
+
+    /// <summary>
+    /// The context menu only fires with the default argument, so a value cannot be typed in the
+    /// editor.
+    /// </summary>
+    [ContextMenu("Activate")]
+    public void RaiseEvent(int value)
+    {
+        OnEventRaised?.Invoke(value);
+    }
+}

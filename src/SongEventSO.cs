@@ -1,0 +1,20 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+/// <summary>
+/// Channel asset announcing a chosen song together with its difficulty.
+/// </summary>
+[CreateAssetMenu(fileName = "New Song Event", menuName = "Events/Song Event")]
+public class SongEventSO : ScriptableObject
+{
+    public event UnityAction<SongSO, SongDifficulty> OnEventRaised;
+
+    /// <summary>
+    /// Invoked from the context menu, both arguments arrive as their defaults.
+    /// </summary>
+    [ContextMenu("Activate")]
+    public void RaiseEvent(SongSO value, SongDifficulty difficulty)
+    {
+        OnEventRaised?.Invoke(value, difficulty);
+    }
+}
