@@ -199,7 +199,7 @@ public class Composer : MonoBehaviour
                 var length = note.Length / (double)ticksPerQuarterNote; // Length in beats
                 var lane = 1;
                 // Longer than one beat becomes a hold; exactly one beat stays a tap.
-                var noteType = length > 1 ? NoteType.Hold : NoteType.Tap;
+                var noteType = length > 1 ? NoteType.Hold : NoteType.Regular;
                 byte noteNumber = note.NoteNumber;
 
                 // Default lane is 1. Note 61 keeps its tap or hold type on lane 2, 62 and 63 are
@@ -228,8 +228,8 @@ public class Composer : MonoBehaviour
                 return new NoteData
                 {
                     NoteNumber = noteNumber,
-                    Position = start,
-                    Length = length,
+                    Position = (float)start,
+                    Length = (float)length,
                     Lane = lane,
                     Type = noteType
                 };

@@ -6,7 +6,7 @@ public class InputManager : MonoBehaviour
     public static InputManager instance;
     
     [HideInInspector]
-    public Controls controls;
+    public PlayerControls controls;
     [HideInInspector]
     public PlayerInput playerInput;
 
@@ -20,7 +20,7 @@ public class InputManager : MonoBehaviour
         }
 
         // Created in Awake because OnEnable runs right after it and enables these controls.
-        controls = new Controls();
+        controls = new PlayerControls();
         playerInput = GetComponent<PlayerInput>();
     }
 

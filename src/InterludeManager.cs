@@ -296,7 +296,7 @@ public class InterludeManager : MonoBehaviour, IHitReceiver
     {
         return new NoteData
         {
-            Position = data.Position,
+            Position = (float)data.Position,
             Lane = 1
         };
     }

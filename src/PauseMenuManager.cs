@@ -55,7 +55,7 @@ public class PauseMenuManager : MonoBehaviour
             {
                 ResumeGame();
             }
-            else
+            else if (CanBePaused)
             {
                 PauseGame();
             }

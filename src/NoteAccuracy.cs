@@ -1,0 +1,11 @@
+/// <summary>
+/// Judgements from best to worst.
+/// </summary>
+public enum NoteAccuracy
+{
+    Perfect,
+    Great,
+    Good,
+    OK,
+    Miss
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Difficulties in the order of the song select buttons.
+/// </summary>
+public enum SongDifficulty
+{
+    Easy,
+    Normal,
+    Hard,
+    Insane
+}

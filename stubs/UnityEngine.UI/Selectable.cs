@@ -1,0 +1,114 @@
+// Stand-in for UnityEngine.UI.Selectable (Unity UI package): interactable state, colours, navigation to
+// neighbours (explicit links, or the nearest selectable in that direction) and selection through the EventSystem.
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    public class Selectable : UIBehaviour, IMoveHandler
+    {
+        [SerializeField] private Navigation m_Navigation = new Navigation { mode = Navigation.Mode.Automatic };
+        [SerializeField] private ColorBlock m_Colors = new ColorBlock
+        {
+            normalColor = Color.white,
+            selectedColor = new Color(0.9607843f, 0.9607843f, 0.9607843f, 1f)
+        };
+        [SerializeField] private bool m_Interactable = true;
+
+        public Navigation navigation
+        {
+            get => m_Navigation;
+            set => m_Navigation = value;
+        }
+
+        public ColorBlock colors
+        {
+            get => m_Colors;
+            set => m_Colors = value;
+        }
+
+        /// <summary>Turning it off while selected clears the selection, as in Unity.</summary>
+        public bool interactable
+        {
+            get => m_Interactable;
+            set
+            {
+                if (m_Interactable == value) return;
+                m_Interactable = value;
+                if (!value && EventSystem.current != null && EventSystem.current.currentSelectedGameObject == gameObject)
+                    EventSystem.current.SetSelectedGameObject(null);
+            }
+        }
+
+        /// <summary>Interactable, and no enabled CanvasGroup above (or on) it turns interaction off.</summary>
+        internal bool StubIsInteractable()
+        {
+            if (!m_Interactable) return false;
+            for (Transform t = transform; t != null; t = t.parent)
+            {
+                foreach (CanvasGroup group in t.GetComponents<CanvasGroup>())
+                    if (group.enabled && !group.interactable) return false;
+            }
+            return true;
+        }
+
+        public virtual void Select()
+        {
+            EventSystem system = EventSystem.current;
+            if (system == null || system.alreadySelecting) return;
+            system.SetSelectedGameObject(gameObject);
+        }
+
+        public virtual Selectable FindSelectableOnLeft() => FindAlong(m_Navigation.selectOnLeft, Vector3.left);
+        public virtual Selectable FindSelectableOnRight() => FindAlong(m_Navigation.selectOnRight, Vector3.right);
+        public virtual Selectable FindSelectableOnUp() => FindAlong(m_Navigation.selectOnUp, Vector3.up);
+        public virtual Selectable FindSelectableOnDown() => FindAlong(m_Navigation.selectOnDown, Vector3.down);
+
+        private Selectable FindAlong(Selectable explicitTarget, Vector3 direction)
+        {
+            if (m_Navigation.mode == Navigation.Mode.Explicit) return explicitTarget;
+            if (m_Navigation.mode == Navigation.Mode.Automatic) return FindSelectable(direction);
+            return null;
+        }
+
+        /// <summary>
+        /// Automatic navigation: among the other active, interactable selectables that take part in
+        /// navigation, the one in that direction from this one's position that is most in line and
+        /// nearest (Unity's score: dot(direction, offset) / offset²).
+        /// </summary>
+        private Selectable FindSelectable(Vector3 direction)
+        {
+            Vector3 from = transform.position;
+            Selectable best = null;
+            float bestScore = 0f;
+            foreach (Selectable other in FindObjectsByType<Selectable>(FindObjectsSortMode.None))
+            {
+                if (other == this || !other.isActiveAndEnabled || !other.StubIsInteractable()) continue;
+                if (other.m_Navigation.mode == Navigation.Mode.None) continue;
+                Vector3 offset = other.transform.position - from;
+                float dot = Vector3.Dot(direction, offset);
+                if (dot <= 0f) continue;
+                float score = dot / offset.sqrMagnitude;
+                if (score > bestScore)
+                {
+                    bestScore = score;
+                    best = other;
+                }
+            }
+            return best;
+        }
+
+        /// <summary>Moves the selection to the neighbour in the move's direction, if there is one.</summary>
+        public virtual void OnMove(AxisEventData eventData)
+        {
+            Selectable next = null;
+            switch (eventData.moveDir)
+            {
+                case MoveDirection.Left: next = FindSelectableOnLeft(); break;
+                case MoveDirection.Right: next = FindSelectableOnRight(); break;
+                case MoveDirection.Up: next = FindSelectableOnUp(); break;
+                case MoveDirection.Down: next = FindSelectableOnDown(); break;
+            }
+            if (next != null && next.isActiveAndEnabled) next.Select();
+        }
+    }
+}

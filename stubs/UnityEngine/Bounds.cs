@@ -1,0 +1,24 @@
+// Stand-in for UnityEngine.Bounds (Unity engine): an axis-aligned box (center and size).
+namespace UnityEngine
+{
+    public struct Bounds
+    {
+        public Vector3 center;
+        public Vector3 size;
+
+        public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+
+        public Vector3 min => center - size * 0.5f;
+        public Vector3 max => center + size * 0.5f;
+
+        public void Encapsulate(Vector3 point)
+        {
+            Vector3 lo = Vector3.Min(min, point);
+            Vector3 hi = Vector3.Max(max, point);
+            center = (lo + hi) * 0.5f;
+            size = hi - lo;
+        }
+
+        public override string ToString() => "Center: " + center + ", Extents: " + size * 0.5f;
+    }
+}
