@@ -8,7 +8,7 @@ namespace UnityEngine
     {
         /// <summary>
         /// The pointer moves onto the active UI object of that name (one with a Selectable or a click
-        /// handler, not under a CanvasGroup that lets pointer hits through) and clicks it: pointer enter
+        /// handler first, else any, not under a CanvasGroup that lets pointer hits through) and clicks it: pointer enter
         /// to it and its parents, the press selects it if it is an interactable Selectable taking part in
         /// navigation (a press on anything else clears the selection, as Unity's input module does), then
         /// the click goes to the nearest click handler on it or above it. Input.GetMouseButtonDown(0) is
@@ -17,12 +17,12 @@ namespace UnityEngine
         public static bool Click(string name)
         {
             GameObject target = null;
-            foreach (GameObject go in AllGameObjects())
+            foreach (bool handlerOnly in new[] { true, false })
             {
-                if (go.name == name && go.activeInHierarchy && IsPointerTarget(go))
+                foreach (GameObject go in AllGameObjects())
                 {
-                    target = go;
-                    break;
+                    if (target == null && go.name == name && go.activeInHierarchy && IsPointerTarget(go, handlerOnly))
+                        target = go;
                 }
             }
             if (target == null) return false;
@@ -49,9 +49,9 @@ namespace UnityEngine
             return true;
         }
 
-        private static bool IsPointerTarget(GameObject go)
+        private static bool IsPointerTarget(GameObject go, bool handlerOnly)
         {
-            if (go.GetComponent<Selectable>() == null && go.GetComponent<IPointerClickHandler>() == null) return false;
+            if (handlerOnly && go.GetComponent<Selectable>() == null && go.GetComponent<IPointerClickHandler>() == null) return false;
             for (Transform t = go.transform; t != null; t = t.parent)
             {
                 foreach (CanvasGroup group in t.GetComponents<CanvasGroup>())

@@ -70,8 +70,10 @@ public static class SongSelectScene
         Build.Text("Question", panel.transform, "Back to the main menu?");
         var transitioner = go.AddComponent<SceneTransitioner>();
         var yes = Common.Button("YesButton", panel.transform, a.GameReset.RaiseEvent, "Yes");
+        yes.gameObject.At(-50, 0);
         yes.onClick.AddListener(() => transitioner.LoadScene("MenuScene"));
         var no = Build.Button("NoButton", panel.transform, null, "No");
+        no.gameObject.At(50, 0);
         return go.Add<ExitScreenPrompt>(("firstSelected", no.gameObject), ("menu", panel));
     }
 
