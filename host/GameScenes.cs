@@ -12,5 +12,9 @@ public static class GameScenes
         StubEngine.RegisterScene("PlaylistScene", () => SongSelectScene.Create(a, story: false));
         StubEngine.RegisterScene("SampleScene", () => SampleScene.Create(a));
         StubEngine.RegisterScene("ResultsScreen", () => ResultsScene.Create(a));
+        StubEngine.RegisterScene("OptionsScene", () => OptionsScene.Create(a));
+        StubEngine.RegisterScene("ControlsScene", () => ControlsScene.Create(a));
+        StubEngine.RegisterScene("SoundtrackScene", () => SoundtrackScene.Create(a));
+        StubEngine.RegisterScene("GalleryScene", () => GalleryScene.Create(a));
     }
 }

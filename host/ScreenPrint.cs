@@ -38,6 +38,8 @@ public static class ScreenPrint
                 lines.Add($"{path}: slider {F(slider.value)} of {F(slider.maxValue)}");
             if (go.TryGetComponent(out Toggle toggle))
                 lines.Add($"{path}: toggle {(toggle.isOn ? "on" : "off")}");
+            if (go.TryGetComponent(out ScrollRect scroll) && scroll.content != null)
+                lines.Add($"{path}: scrolled to {F(scroll.content.anchoredPosition.y)}");
         }
 
         GameObject selected = EventSystem.current != null ? EventSystem.current.currentSelectedGameObject : null;

@@ -36,7 +36,12 @@ public class SoundtrackGallery : MonoBehaviour
 
     private void OnEnable() => SoundtrackButton.OnSongSelected += PlaySongWithFade;
 
-    private void OnDisable() => SoundtrackButton.OnSongSelected -= PlaySongWithFade;
+    // Unloading by cancel skips the back button, so closing also resumes the paused audio here.
+    private void OnDisable()
+    {
+        SoundtrackButton.OnSongSelected -= PlaySongWithFade;
+        CloseGallery();
+    }
 
     private void Start()
     {

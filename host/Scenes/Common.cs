@@ -50,4 +50,32 @@ public static class Common
         animator.runtimeAnimatorController = StubEngine.CreateAnimatorController(go.name, defaultClip, clips);
         return animator;
     }
+
+    /// <summary>
+    /// A submenu scene's root: MainSubMenu (with its CloseNormal clip) and a start event selecting first, if given.
+    /// Submenus load over MenuScene and use its event system.
+    /// </summary>
+    public static MainSubMenu SubMenu(string sceneName, Transform canvas, GameObject first, bool nested = false)
+    {
+        var go = Build.Ui(sceneName + "Menu", canvas);
+        Animator(go, GameAssets.Anim("CloseNormal", 0.5f, "LoadAnimationDone"));
+        var subMenu = go.Add<MainSubMenu>(("sceneName", sceneName), ("isNestedSubmenu", nested));
+        if (first == null) return subMenu;
+        var select = go.AddComponent<SelectGameObject>();
+        go.AddComponent<OnStartEvent>().onStart.AddListener(() => select.Select(first));
+        return subMenu;
+    }
+
+    /// <summary>Explicit navigation along the row or column, so keys stay inside the submenu.</summary>
+    public static void Chain(bool vertical, params Selectable[] items)
+    {
+        for (int i = 0; i < items.Length; i++)
+        {
+            var nav = new Navigation { mode = Navigation.Mode.Explicit };
+            Selectable before = i > 0 ? items[i - 1] : null, after = i < items.Length - 1 ? items[i + 1] : null;
+            if (vertical) { nav.selectOnUp = before; nav.selectOnDown = after; }
+            else { nav.selectOnLeft = before; nav.selectOnRight = after; }
+            items[i].navigation = nav;
+        }
+    }
 }

@@ -1,11 +1,19 @@
 // Stand-in for UnityEngine.UI.ScrollRect (Unity UI package): a scroll area whose drag handlers can be overridden;
-// no pointer drags reach the stand-in, so the base handlers have nothing to move.
+// no pointer drags reach the stand-in, so the base handlers have nothing to move; content is only held.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
     public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
     {
+        [SerializeField] private RectTransform m_Content;
+
+        public RectTransform content
+        {
+            get => m_Content;
+            set => m_Content = value;
+        }
+
         public virtual void OnBeginDrag(PointerEventData eventData)
         {
         }
