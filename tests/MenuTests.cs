@@ -1,0 +1,212 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The main menu and its submenus as a player uses them, then the rules of the submenu selection
+/// stack and of the stored options.
+/// </summary>
+public class MenuTests
+{
+    private const string ToOptions = "press downArrow\nwait 0.1\npress downArrow\nwait 0.1\npress enter\nuntil OptionsScene\nwait 0.2";
+
+    private static string Scenes => string.Join(",", StubEngine.LoadedScenes().Select(s => s.name).Where(n => n != "DontDestroyOnLoad"));
+
+    private static string Selected => EventSystem.current.currentSelectedGameObject?.name;
+
+    private static float Mixer(string parameter)
+    {
+        GameAssets.Current.Mixer.GetFloat(parameter, out float value);
+        return value;
+    }
+
+    [Fact]
+    public void MenuStartsWithStoredOptionsAndMusicAndTakesKeysAndMouse()
+    {
+        using var first = new Play();
+        PlayerPrefs.SetFloat("Music_Volume", 0.5f);
+        PlayerPrefs.SetInt("ControllerRumble", 0);
+        var play = new Play(first.PrefsPath).Do("wait 0.1");
+
+        Assert.Equal(-6.02f, Mixer("Music_Volume"), 2);
+        Assert.False(GameAssets.Current.Options.ControllerRumbleOn);
+        Assert.Contains("audio: MenuTheme volume 1 (MenuMusic)", play.Screen);
+        Assert.Equal("StoryButton", Selected);
+        play.Do("press downArrow");
+        Assert.Equal("PlaylistButton", Selected);
+        play.Do("click StoryButton\nuntil SongSelectScene");
+        Assert.Equal("SongSelectScene", Scenes);
+    }
+
+    [Fact]
+    public void SubmenuOpensOverTheMenuSwapsToTheNestedOneAndClosesOnCancel()
+    {
+        using var play = new Play();
+        play.Do("press downArrow\nwait 0.1\npress downArrow\nwait 0.1\npress enter\nwait 0.3");
+        Assert.Equal("MenuScene", Scenes);
+        play.Do("until OptionsScene\nwait 0.2");
+        Assert.Equal("MenuScene,OptionsScene", Scenes);
+        Assert.Equal("MusicSlider", Selected);
+
+        play.Do("click ControlsButton\nuntil ControlsScene\nwait 0.1");
+        Assert.Equal("MenuScene,ControlsScene", Scenes);
+        play.Do("press escape\nuntil OptionsScene\nwait 0.1");
+        Assert.Equal("MenuScene,OptionsScene", Scenes);
+
+        play.Do("press escape\nwait 1");
+        Assert.Equal("MenuScene", Scenes);
+        Assert.Equal("OptionsButton", Selected);
+    }
+
+    [Fact]
+    public void OptionsAreStoredAndShownAfterARestart()
+    {
+        using var first = new Play();
+        first.Do(ToOptions + "\npress leftArrow\nwait 0.1\npress leftArrow\npress downArrow\npress leftArrow\n" +
+                 "press downArrow\npress enter\npress downArrow\npress enter\npress downArrow\npress enter\nwait 0.1");
+        Slider music = Build.Get<Slider>(first.Find<OptionsMenu>(), "musicSlider");
+        Assert.Equal(0.8f, music.value, 5);
+        Assert.EndsWith($"\"{music.value}\"", first.Line("MusicSlider/Value"));
+        Assert.Equal(-1.94f, Mixer("Music_Volume"), 2);
+        Assert.Equal(-0.92f, Mixer("SFX_Volume"), 2);
+        Assert.Equal(music.value, PlayerPrefs.GetFloat("musicVolume"));
+        Assert.Equal((0, 1, 1), (PlayerPrefs.GetInt("ControllerRumble"), PlayerPrefs.GetInt("DimBackground"), PlayerPrefs.GetInt("ManualRushMode")));
+
+        var again = new Play(first.PrefsPath).Do(ToOptions);
+        Assert.Equal(-1.94f, Mixer("Music_Volume"), 2);
+        Assert.EndsWith("slider 0.8 of 1", again.Line("MusicSlider"));
+        Assert.EndsWith("slider 0.9 of 1", again.Line("SFXSlider"));
+        Assert.EndsWith("toggle off", again.Line("RumbleToggle"));
+        Assert.EndsWith("toggle on", again.Line("DimBackgroundToggle"));
+        Assert.True(GameAssets.Current.Options.ManualRushMode);
+    }
+
+    [Theory]
+    [InlineData(1, "low 0.1 high 0.3")]
+    [InlineData(0, "low 0 high 0")]
+    public void RumbleOptionReachesThePadInASong(int rumble, string motors)
+    {
+        using var first = new Play();
+        PlayerPrefs.SetInt("ControllerRumble", rumble);
+        var play = new Play(first.PrefsPath).Do("gamepad\nwait 0.5\npress enter\nuntil SongSelectScene\nwait 2.5\n" +
+            "press enter\nwait 0.1\npress enter\nwait 0.1\npress enter\nuntil SampleScene\nwait 5\npress buttonWest");
+        Assert.Contains("sprite Perfect", play.Line("AccuracyIcon(Clone)"));
+        Assert.Contains("pad motors: " + motors, play.Screen);
+    }
+
+    [Fact]
+    public void ControlsPageShowsKeysThenPadButtonsOnceAPadConnects()
+    {
+        using var play = new Play();
+        play.Do(ToOptions + "\nclick ControlsButton\nuntil ControlsScene\nwait 0.1");
+        Assert.EndsWith("\"F\"", play.Line("BottomLane/KeyboardPrompt/Text"));
+        Assert.EndsWith("\"-\"", play.Line("BottomLane/PadPrompt/Text"));
+
+        play.Do("gamepad");
+        Assert.EndsWith("\"<sprite=\"PS_Symbols\" index=1 tint=1>\"", play.Line("BottomLane/PadPrompt/Text"));
+        Assert.EndsWith("\"<sprite=\"PS_Symbols\" index=3 tint=1>\"", play.Line("Rush/PadPrompt/Text"));
+        Assert.EndsWith("\"Options\"", play.Line("Pause/PadPrompt/Text"));
+    }
+
+    [Fact]
+    public void SoundtrackGalleryPlaysTheSelectedSongAndResumesTheMenuMusicOnClose()
+    {
+        using var play = new Play();
+        play.Do("click SoundtrackButton\nuntil SoundtrackScene\nwait 0.6");
+        Assert.Equal(3, play.Screen.Count(l => l.Contains("SoundtrackSongButton(Clone)/Label")));
+        Assert.EndsWith("\"The Lanes\"", play.Line("SoundtrackDisplay/Artist"));
+        Assert.Equal(new[] { "audio: Sunrise Drive volume 1 (TrackSourceB)" }, play.Screen.Where(l => l.StartsWith("audio")));
+
+        play.Do("press upArrow\nwait 0.2");
+        Assert.EndsWith("\"Last Verse\"", play.Line("SoundtrackDisplay/SongName"));
+        Assert.Matches(@"^audio: Sunrise Drive volume 0\.\d+ \(TrackSourceB\)$", play.Screen.Single(l => l.StartsWith("audio")));
+        play.Do("wait 1.5");
+        Assert.Equal(new[] { "audio: Last Verse volume 1 (TrackSourceA)" }, play.Screen.Where(l => l.StartsWith("audio")));
+        Assert.EndsWith("scrolled to 100", play.Line("ScrollView"));
+
+        play.Do("press escape\nwait 1");
+        Assert.Equal("MenuScene", Scenes);
+        Assert.Equal(new[] { "audio: MenuTheme volume 1 (MenuMusic)" }, play.Screen.Where(l => l.StartsWith("audio")));
+    }
+
+    [Fact]
+    public void ArtGalleryShowsFourImagesAPageAndWrapsBothWays()
+    {
+        using var play = new Play();
+        play.Do("click GalleryButton\nuntil GalleryScene\nwait 0.1");
+        string Page() => string.Join(",", play.Screen.Where(l => l.Contains("/Slot")).Select(l => l.Split("image ")[1]));
+        Assert.Equal("Art1,Art2,Art3,Art4", Page());
+        play.Do("press enter\nwait 0.1\npress enter\nwait 0.1");
+        Assert.Equal("Art9,Art10", Page());
+        play.Do("press enter\nwait 0.1");
+        Assert.Equal("Art1,Art2,Art3,Art4", Page());
+        play.Do("click PreviousButton");
+        Assert.Equal("Art9,Art10", Page());
+    }
+
+    [Fact]
+    public void QuitButtonEndsTheRun()
+    {
+        using var play = new Play();
+        play.Do("click QuitButton\nwait 1");
+        Assert.True(play.Runner.Ended);
+        Assert.Contains("application quit", play.Output.ToString());
+    }
+
+    [Fact]
+    public void CancelRestoresPushedSelectionsInTurnThenClosesTheSubmenu()
+    {
+        using var play = new Play();
+        play.Do(ToOptions);
+        var subMenu = play.Find<MainSubMenu>();
+        int localBacks = 0;
+        subMenu.OnLocalBack.AddListener(() => localBacks++);
+        subMenu.AddToSubmenuStack();
+        play.Do("press downArrow\nwait 0.1");
+        subMenu.AddToSubmenuStack();
+        play.Do("press downArrow\nwait 0.1");
+
+        play.Do("press escape");
+        Assert.Equal(("SFXSlider", 1), (Selected, localBacks));
+        play.Do("wait 0.1\npress escape");
+        Assert.Equal(("MusicSlider", 2), (Selected, localBacks));
+        play.Do("wait 0.1\npress escape\nwait 1");
+        Assert.Equal(("MenuScene", 2), (Scenes, localBacks));
+    }
+
+    [Theory]
+    [InlineData(0.5f, -6.02f)]
+    [InlineData(0f, -80f)]
+    public void VolumeIsStoredLinearAndMixedInDecibels(float value, float decibels)
+    {
+        using var play = new Play();
+        Slider slider = Build.Slider("Slider", null, 0f, 1f);
+        slider.value = value;
+        OptionsSO options = GameAssets.Current.Options;
+
+        options.SetMusicVolume(slider);
+        options.SetSFXVolume(slider);
+
+        Assert.Equal(decibels, Mixer("Music_Volume"), 2);
+        Assert.Equal(decibels, Mixer("SFX_Volume"), 2);
+        Assert.Equal((value, value), (options.GetMusicVolume(), PlayerPrefs.GetFloat("SFX_Volume")));
+    }
+
+    [Fact]
+    public void StoredTogglesReadOnlyOneAsOnAndDefaultToRumbleOn()
+    {
+        using var play = new Play();
+        play.Do("wait 0.1");
+        OptionsSO options = GameAssets.Current.Options;
+        Assert.Equal((true, false, false), (options.ControllerRumbleOn, options.DimBackgroundOn, options.ManualRushMode));
+
+        options.ToggleDimBackground(true);
+        PlayerPrefs.SetInt("ControllerRumble", 2);
+        options.Initialize();
+        Assert.Equal((false, true, false), (options.ControllerRumbleOn, options.DimBackgroundOn, options.ManualRushMode));
+    }
+}
