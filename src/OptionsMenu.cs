@@ -15,6 +15,7 @@ public class OptionsMenu : MonoBehaviour
     [SerializeField] private Slider sfxSlider;
     [SerializeField] private Toggle rumbleToggle;
     [SerializeField] private Toggle dimBGToggle;
+    [SerializeField] private Toggle manualRushToggle;
 
     private void Start()
     {
@@ -27,5 +28,6 @@ public class OptionsMenu : MonoBehaviour
         sfxSlider.value = optionsSO.GetSFXVolume();
         rumbleToggle.isOn = optionsSO.ControllerRumbleOn;
         dimBGToggle.isOn = optionsSO.DimBackgroundOn;
+        manualRushToggle.isOn = optionsSO.ManualRushMode;
     }
 }

@@ -82,7 +82,7 @@ public class MenuTests
         Assert.EndsWith("slider 0.9 of 1", again.Line("SFXSlider"));
         Assert.EndsWith("toggle off", again.Line("RumbleToggle"));
         Assert.EndsWith("toggle on", again.Line("DimBackgroundToggle"));
-        Assert.True(GameAssets.Current.Options.ManualRushMode);
+        Assert.EndsWith("toggle on", again.Line("ManualRushToggle"));
     }
 
     [Theory]

@@ -29,7 +29,7 @@ public static class OptionsScene
 
         var go = subMenu.gameObject;
         go.Add<OptionsMenu>(("optionsSO", a.Options), ("musicSlider", music), ("sfxSlider", sfx),
-            ("rumbleToggle", rumble), ("dimBGToggle", dim));
+            ("rumbleToggle", rumble), ("dimBGToggle", dim), ("manualRushToggle", rush));
         var volume = go.Add<VolumeSettings>(("audioMixer", a.Mixer), ("musicSlider", music), ("SFXSlider", sfx));
         var toggles = go.Add<TogglesController>(("vibrateToggle", rumble), ("dimToggle", dim));
 
