@@ -28,8 +28,6 @@ namespace UnityEngine.InputSystem
 
         public event Action<CallbackContext> performed;
 
-        public ReadOnlyArray<InputBinding> bindings => new ReadOnlyArray<InputBinding>(m_Bindings.ToArray());
-
         // The controls of the connected devices that the bindings resolve to, in binding order.
         public ReadOnlyArray<InputControl> controls
         {

@@ -26,19 +26,6 @@ namespace UnityEngine.UI
             set => m_Colors = value;
         }
 
-        /// <summary>Turning it off while selected clears the selection, as in Unity.</summary>
-        public bool interactable
-        {
-            get => m_Interactable;
-            set
-            {
-                if (m_Interactable == value) return;
-                m_Interactable = value;
-                if (!value && EventSystem.current != null && EventSystem.current.currentSelectedGameObject == gameObject)
-                    EventSystem.current.SetSelectedGameObject(null);
-            }
-        }
-
         /// <summary>Interactable, and no enabled CanvasGroup above (or on) it turns interaction off.</summary>
         internal bool StubIsInteractable()
         {

@@ -27,8 +27,8 @@ namespace UnityEngine
         public T GetComponent<T>() => stubOwner.GetComponent<T>();
         public T[] GetComponents<T>() => stubOwner.GetComponents<T>();
         public bool TryGetComponent<T>(out T component) => stubOwner.TryGetComponent(out component);
-        public T GetComponentInChildren<T>(bool includeInactive = false) => stubOwner.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => stubOwner.GetComponentsInChildren<T>(includeInactive);
+        public T GetComponentInChildren<T>() => stubOwner.GetComponentInChildren<T>();
+        public T[] GetComponentsInChildren<T>() => stubOwner.GetComponentsInChildren<T>();
 
         // Stand-in plumbing: stand-in base classes override these to run their own part of a message
         // whatever a game subclass declares. Called just before the matching message.

@@ -138,26 +138,26 @@ namespace UnityEngine
             return component != null;
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false)
+        public T GetComponentInChildren<T>()
         {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
+            T[] all = GetComponentsInChildren<T>();
             return all.Length > 0 ? all[0] : default;
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        public T[] GetComponentsInChildren<T>()
         {
             var list = new List<T>();
-            Collect(transform, includeInactive, list);
+            Collect(transform, list);
             return list.ToArray();
         }
 
-        static void Collect<T>(Transform t, bool includeInactive, List<T> list)
+        static void Collect<T>(Transform t, List<T> list)
         {
             GameObject go = t.gameObject;
-            if (!includeInactive && !go.activeInHierarchy) return;
+            if (!go.activeInHierarchy) return;
             foreach (Component c in go.components)
                 if (c is T x && !c.stubDestroyed) list.Add(x);
-            for (int i = 0; i < t.childCount; i++) Collect(t.GetChild(i), includeInactive, list);
+            for (int i = 0; i < t.childCount; i++) Collect(t.GetChild(i), list);
         }
     }
 }

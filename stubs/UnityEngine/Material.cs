@@ -17,7 +17,5 @@ namespace UnityEngine
         }
 
         public void SetFloat(int nameID, float value) => floats[nameID] = value;
-
-        internal float StubGetFloat(int nameID) => floats.TryGetValue(nameID, out float v) ? v : 0f;
     }
 }

@@ -4,9 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum FindObjectsSortMode { None, InstanceID }
-
-    public enum FindObjectsInactive { Exclude, Include }
+    public enum FindObjectsSortMode { None }
 
     public class Object
     {
@@ -51,9 +49,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             (T)StubClone.Instantiate(original, null, true, position, rotation);
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
-            (T)StubClone.Instantiate(original, parent, true, position, rotation);
-
         // Takes effect at the end of the frame.
         public static void Destroy(Object obj)
         {
@@ -70,15 +65,12 @@ namespace UnityEngine
             go.MoveToScene(StubRuntime.DontDestroyScene);
         }
 
-        public static T[] FindObjectsByType<T>(FindObjectsSortMode sortMode) where T : Object =>
-            FindObjectsByType<T>(FindObjectsInactive.Exclude, sortMode);
-
-        public static T[] FindObjectsByType<T>(FindObjectsInactive findObjectsInactive, FindObjectsSortMode sortMode) where T : Object
+        public static T[] FindObjectsByType<T>(FindObjectsSortMode sortMode) where T : Object
         {
             var found = new List<T>();
             foreach (GameObject go in StubRuntime.LiveLoadedObjects())
             {
-                if (findObjectsInactive == FindObjectsInactive.Exclude && !go.activeInHierarchy) continue;
+                if (!go.activeInHierarchy) continue;
                 foreach (Component c in go.components)
                     if (c is T t && !c.stubDestroyed) found.Add(t);
             }
@@ -87,7 +79,7 @@ namespace UnityEngine
 
         public static T FindAnyObjectByType<T>() where T : Object
         {
-            T[] all = FindObjectsByType<T>(FindObjectsInactive.Exclude, FindObjectsSortMode.None);
+            T[] all = FindObjectsByType<T>(FindObjectsSortMode.None);
             return all.Length > 0 ? all[0] : null;
         }
     }

@@ -8,7 +8,7 @@ namespace UnityEngine
         // The box around the rects of child and its active descendants, in root's local space.
         public static Bounds CalculateRelativeRectTransformBounds(Transform root, Transform child)
         {
-            RectTransform[] rects = child.GetComponentsInChildren<RectTransform>(false);
+            RectTransform[] rects = child.GetComponentsInChildren<RectTransform>();
             if (rects.Length == 0) return new Bounds(Vector3.zero, Vector3.zero);
 
             bool first = true;

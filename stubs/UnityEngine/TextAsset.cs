@@ -1,6 +1,5 @@
-// Stand-in for UnityEngine.TextAsset (Unity engine): a text or binary asset held in memory.
+// Stand-in for UnityEngine.TextAsset (Unity engine): a binary asset held in memory.
 using System;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -8,13 +7,9 @@ namespace UnityEngine
     {
         readonly byte[] data;
 
-        public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text ?? ""); }
-
         // A binary asset (a .bytes file in a Unity project).
         public TextAsset(ReadOnlySpan<byte> bytes) { data = bytes.ToArray(); }
 
         public byte[] bytes => (byte[])data.Clone();
-
-        public string text => Encoding.UTF8.GetString(data);
     }
 }

@@ -21,8 +21,6 @@ namespace UnityEngine.InputSystem.UI
             get { StubEnsureActions(); return m_ActionsAsset; }
         }
 
-        public InputActionReference move { get { StubEnsureActions(); return m_MoveAction; } }
-        public InputActionReference submit { get { StubEnsureActions(); return m_SubmitAction; } }
         public InputActionReference cancel { get { StubEnsureActions(); return m_CancelAction; } }
 
         private void StubEnsureActions()
