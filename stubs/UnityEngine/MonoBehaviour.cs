@@ -10,7 +10,7 @@ namespace UnityEngine
             if (routine == null) return null;
             if (stubDestroyed || !gameObject.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be stubStarted because the game object '" + name + "' is inactive!");
+                Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
                 return null;
             }
             return StubRuntime.StartCoroutine(this, routine);
