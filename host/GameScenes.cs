@@ -12,5 +12,7 @@ public static class GameScenes
         StubEngine.RegisterScene("PlaylistScene", () => SongSelectScene.Create(a, story: false));
         StubEngine.RegisterScene("SampleScene", () => SampleScene.Create(a));
         StubEngine.RegisterScene("ResultsScreen", () => ResultsScene.Create(a));
+        StubEngine.RegisterScene("JalranoTestScene", () => InterludeScene.Create(a));
+        StubEngine.RegisterScene("WinScene", () => WinScene.Create(a));
     }
 }

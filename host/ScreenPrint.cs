@@ -32,6 +32,12 @@ public static class ScreenPrint
                 lines.Add($"{path}: \"{text.text.Replace("\n", "\\n")}\"" + (text.alpha < 1f ? $" alpha {F(text.alpha)}" : ""));
             if (go.TryGetComponent(out Image image) && image.enabled && image.sprite != null)
                 lines.Add($"{path}: image {image.sprite.name}" + (image.fillAmount < 1f ? $" fill {F(image.fillAmount)}" : ""));
+            if (go.TryGetComponent(out image) && image.enabled && image.material.HasFloat(FillAmount))
+                lines.Add($"{path}: fill {F(image.material.GetFloat(FillAmount))}");
+            if (go.TryGetComponent(out Animator animator) && animator.isActiveAndEnabled)
+                for (int layer = 0; layer < 2; layer++)
+                    if (animator.GetCurrentAnimatorStateInfo(layer).normalizedTime < 1f && animator.GetCurrentAnimatorClipInfo(layer).Length > 0)
+                        lines.Add($"{path}: animation {animator.GetCurrentAnimatorClipInfo(layer)[0].clip.name}");
             if (go.TryGetComponent(out SpriteRenderer sprite) && sprite.enabled && sprite.sprite != null)
                 lines.Add($"{path}: sprite {sprite.sprite.name} at ({F(go.transform.position.x)}, {F(go.transform.position.y)})");
             if (go.TryGetComponent(out Slider slider))
@@ -57,6 +63,8 @@ public static class ScreenPrint
         }
         return lines;
     }
+
+    private static readonly int FillAmount = Shader.PropertyToID("_FillAmount");
 
     public static string Path(Transform t) => t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
 

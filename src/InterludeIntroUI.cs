@@ -46,6 +46,15 @@ public class InterludeIntroUI : MonoBehaviour
     }
 
     /// <summary>
+    /// The scene transition allows pausing again when its wipe ends, inside the intro; this keeps it
+    /// blocked until EndIntroSequence.
+    /// </summary>
+    private void LateUpdate()
+    {
+        if (AnimationPlaying) PauseMenuManager.CanBePaused = false;
+    }
+
+    /// <summary>
     /// Nothing here calls this, so pausing and AnimationPlaying stay locked until something outside
     /// this class reaches it.
     /// </summary>

@@ -48,6 +48,15 @@ namespace UnityEngine
             if (clip != null) Start(layer, clip, normalizedTime * clip.length);
         }
 
+        /// <summary>The clip playing on that layer (none before one has started).</summary>
+        public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layerIndex) =>
+            layers.TryGetValue(layerIndex, out LayerPlay play) ? new[] { new AnimatorClipInfo(play.clip) } : new AnimatorClipInfo[0];
+
+        /// <summary>normalizedTime reaches 1 when the clip has played through (clips do not loop here).</summary>
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) =>
+            layers.TryGetValue(layerIndex, out LayerPlay play) && play.clip.length > 0
+                ? new AnimatorStateInfo(play.time / play.clip.length) : default;
+
         private void Start(int layer, AnimationClip clip, float time)
         {
             layers[layer] = new LayerPlay { clip = clip, time = time, fresh = true };

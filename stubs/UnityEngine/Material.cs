@@ -18,6 +18,8 @@ namespace UnityEngine
 
         public void SetFloat(int nameID, float value) => floats[nameID] = value;
 
-        internal float StubGetFloat(int nameID) => floats.TryGetValue(nameID, out float v) ? v : 0f;
+        public float GetFloat(int nameID) => floats.TryGetValue(nameID, out float v) ? v : 0f;
+
+        public bool HasFloat(int nameID) => floats.ContainsKey(nameID);
     }
 }
