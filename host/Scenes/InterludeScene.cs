@@ -23,7 +23,7 @@ public static class InterludeScene
         var player = Build.Go("Player").At(-5, 0);
         player.AddComponent<SpriteRenderer>().sprite = GameAssets.Sprite("PlayerInterlude");
         Common.Animator(player, GameAssets.Anim("Attack_0", 0.3f), GameAssets.Anim("Attack_1", 0.3f),
-            GameAssets.Anim("MoveFWD", 0.3f), GameAssets.Anim("MoveBack", 0.3f), GameAssets.Anim("Lose", 1f));
+            GameAssets.Anim("MoveFWD", 3f), GameAssets.Anim("MoveBack", 0.3f), GameAssets.Anim("Lose", 1f));
         player.Add<InterludePlayerAnimator>(("totalAttackNum", 2), ("playerHealthDepletedEventSO", a.PlayerHealthDepleted));
         var playerHealth = player.Add<InterludeHealth>(("startHealth", 10), ("maxDamagePerPhase", 0),
             ("healthSetEventSO", a.PlayerHealthSet), ("healthUpdatedEventSO", a.PlayerHealthUpdated),
