@@ -16,5 +16,7 @@ public static class GameScenes
         StubEngine.RegisterScene("ControlsScene", () => ControlsScene.Create(a));
         StubEngine.RegisterScene("SoundtrackScene", () => SoundtrackScene.Create(a));
         StubEngine.RegisterScene("GalleryScene", () => GalleryScene.Create(a));
+        StubEngine.RegisterScene("JalranoTestScene", () => InterludeScene.Create(a));
+        StubEngine.RegisterScene("WinScene", () => WinScene.Create(a));
     }
 }

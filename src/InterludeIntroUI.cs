@@ -45,6 +45,12 @@ public class InterludeIntroUI : MonoBehaviour
         anim.SetTrigger("Play");
     }
 
+    // The scene transition allows pausing when its wipe ends, inside the intro; this keeps it blocked.
+    private void LateUpdate()
+    {
+        if (AnimationPlaying) PauseMenuManager.CanBePaused = false;
+    }
+
     /// <summary>
     /// Nothing here calls this, so pausing and AnimationPlaying stay locked until something outside
     /// this class reaches it.

@@ -17,5 +17,9 @@ namespace UnityEngine
         }
 
         public void SetFloat(int nameID, float value) => floats[nameID] = value;
+
+        public float GetFloat(int nameID) => floats.TryGetValue(nameID, out float v) ? v : 0f;
+
+        public bool HasFloat(int nameID) => floats.ContainsKey(nameID);
     }
 }
