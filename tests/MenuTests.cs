@@ -94,7 +94,7 @@ public class MenuTests
         PlayerPrefs.SetInt("ControllerRumble", rumble);
         var play = new Play(first.PrefsPath).Do("gamepad\nwait 0.5\npress enter\nuntil SongSelectScene\nwait 2.5\n" +
             "press enter\nwait 0.1\npress enter\nwait 0.1\npress enter\nuntil SampleScene\nwait 5\npress buttonWest");
-        Assert.Contains("sprite Perfect", play.Line("AccuracyIcon(Clone)"));
+        Assert.Contains("AccuracyIcon(Clone): sprite Perfect at (-6, -1)", play.Screen);
         Assert.Contains("pad motors: " + motors, play.Screen);
     }
 
