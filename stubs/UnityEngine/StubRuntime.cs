@@ -1,5 +1,5 @@
 // Stand-in machinery (not Unity API): the frame loop, lifecycle messages, coroutines, Invoke, deferred destroys
-// and scene loading behind the core stand-ins. The hooks the host calls are in stubs/StubEngine.Core.cs.
+// and scene loading behind the core stand-ins. The hooks the host calls are in stubs/StubEngine.cs.
 using System;
 using System.Collections;
 using System.Collections.Generic;
