@@ -4,19 +4,7 @@ namespace UnityEngine
 {
     public sealed class CanvasGroup : Behaviour
     {
-        [SerializeField] private bool m_Interactable = true;
-        [SerializeField] private bool m_BlocksRaycasts = true;
-
-        public bool interactable
-        {
-            get => m_Interactable;
-            set => m_Interactable = value;
-        }
-
-        public bool blocksRaycasts
-        {
-            get => m_BlocksRaycasts;
-            set => m_BlocksRaycasts = value;
-        }
+        public bool interactable = true;
+        public bool blocksRaycasts = true;
     }
 }

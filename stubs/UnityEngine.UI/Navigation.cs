@@ -13,40 +13,10 @@ namespace UnityEngine.UI
             Explicit = 4
         }
 
-        [SerializeField] private Mode m_Mode;
-        [SerializeField] private Selectable m_SelectOnUp;
-        [SerializeField] private Selectable m_SelectOnDown;
-        [SerializeField] private Selectable m_SelectOnLeft;
-        [SerializeField] private Selectable m_SelectOnRight;
-
-        public Mode mode
-        {
-            get => m_Mode;
-            set => m_Mode = value;
-        }
-
-        public Selectable selectOnUp
-        {
-            get => m_SelectOnUp;
-            set => m_SelectOnUp = value;
-        }
-
-        public Selectable selectOnDown
-        {
-            get => m_SelectOnDown;
-            set => m_SelectOnDown = value;
-        }
-
-        public Selectable selectOnLeft
-        {
-            get => m_SelectOnLeft;
-            set => m_SelectOnLeft = value;
-        }
-
-        public Selectable selectOnRight
-        {
-            get => m_SelectOnRight;
-            set => m_SelectOnRight = value;
-        }
+        public Mode mode;
+        public Selectable selectOnUp;
+        public Selectable selectOnDown;
+        public Selectable selectOnLeft;
+        public Selectable selectOnRight;
     }
 }

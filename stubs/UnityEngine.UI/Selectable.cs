@@ -6,30 +6,16 @@ namespace UnityEngine.UI
 {
     public class Selectable : UIBehaviour, IMoveHandler
     {
-        [SerializeField] private Navigation m_Navigation = new Navigation { mode = Navigation.Mode.Automatic };
-        [SerializeField] private ColorBlock m_Colors = new ColorBlock
+        public Navigation navigation = new Navigation { mode = Navigation.Mode.Automatic };
+        public ColorBlock colors = new ColorBlock
         {
             normalColor = Color.white,
             selectedColor = new Color(0.9607843f, 0.9607843f, 0.9607843f, 1f)
         };
-        [SerializeField] private bool m_Interactable = true;
 
-        public Navigation navigation
-        {
-            get => m_Navigation;
-            set => m_Navigation = value;
-        }
-
-        public ColorBlock colors
-        {
-            get => m_Colors;
-            set => m_Colors = value;
-        }
-
-        /// <summary>Interactable, and no enabled CanvasGroup above (or on) it turns interaction off.</summary>
+        /// <summary>No enabled CanvasGroup above (or on) it turns interaction off.</summary>
         internal bool StubIsInteractable()
         {
-            if (!m_Interactable) return false;
             for (Transform t = transform; t != null; t = t.parent)
             {
                 foreach (CanvasGroup group in t.GetComponents<CanvasGroup>())
@@ -45,15 +31,15 @@ namespace UnityEngine.UI
             system.SetSelectedGameObject(gameObject);
         }
 
-        public virtual Selectable FindSelectableOnLeft() => FindAlong(m_Navigation.selectOnLeft, Vector3.left);
-        public virtual Selectable FindSelectableOnRight() => FindAlong(m_Navigation.selectOnRight, Vector3.right);
-        public virtual Selectable FindSelectableOnUp() => FindAlong(m_Navigation.selectOnUp, Vector3.up);
-        public virtual Selectable FindSelectableOnDown() => FindAlong(m_Navigation.selectOnDown, Vector3.down);
+        public virtual Selectable FindSelectableOnLeft() => FindAlong(navigation.selectOnLeft, Vector3.left);
+        public virtual Selectable FindSelectableOnRight() => FindAlong(navigation.selectOnRight, Vector3.right);
+        public virtual Selectable FindSelectableOnUp() => FindAlong(navigation.selectOnUp, Vector3.up);
+        public virtual Selectable FindSelectableOnDown() => FindAlong(navigation.selectOnDown, Vector3.down);
 
         private Selectable FindAlong(Selectable explicitTarget, Vector3 direction)
         {
-            if (m_Navigation.mode == Navigation.Mode.Explicit) return explicitTarget;
-            if (m_Navigation.mode == Navigation.Mode.Automatic) return FindSelectable(direction);
+            if (navigation.mode == Navigation.Mode.Explicit) return explicitTarget;
+            if (navigation.mode == Navigation.Mode.Automatic) return FindSelectable(direction);
             return null;
         }
 
@@ -70,7 +56,7 @@ namespace UnityEngine.UI
             foreach (Selectable other in FindObjectsByType<Selectable>(FindObjectsSortMode.None))
             {
                 if (other == this || !other.isActiveAndEnabled || !other.StubIsInteractable()) continue;
-                if (other.m_Navigation.mode == Navigation.Mode.None) continue;
+                if (other.navigation.mode == Navigation.Mode.None) continue;
                 Vector3 offset = other.transform.position - from;
                 float dot = Vector3.Dot(direction, offset);
                 if (dot <= 0f) continue;
