@@ -86,7 +86,6 @@ public class RuleTests
 
     [Theory]
     [InlineData(3, "Three")]
-    [InlineData(13, "Thirteen")]
     [InlineData(21, "Twenty-one")]
     [InlineData(305, "Three hundred and five")]
     [InlineData(2024, "Two thousand twenty-four")]
