@@ -275,6 +275,7 @@ public class InterludeManager : MonoBehaviour, IHitReceiver
         yield return new WaitForSeconds(3f);
 
         OnCounterPhaseEnd?.Invoke();
+        bossHealth.ResetPhaseDamage();
         ResetToNextMove();
     }
 

@@ -138,7 +138,7 @@ namespace UnityEngine
         /// The pointer moves onto the active UI object of that name (one with a Selectable or a click
         /// handler first, else any, not under a CanvasGroup that lets pointer hits through) and clicks it: pointer enter
         /// to it and its parents, the press selects it if it is an interactable Selectable taking part in
-        /// navigation (a press on anything else clears the selection, as Unity's input module does), then
+        /// navigation (a press on one outside navigation leaves the selection; one on anything else clears it), then
         /// the click goes to the nearest click handler on it or above it. Input.GetMouseButtonDown(0) is
         /// true for the frame. Returns whether such an object was found.
         /// </summary>
@@ -164,10 +164,10 @@ namespace UnityEngine
             if (system != null)
             {
                 Selectable selectable = target.GetComponent<Selectable>();
-                bool selects = selectable != null && selectable.isActiveAndEnabled && selectable.StubIsInteractable()
-                    && selectable.navigation.mode != Navigation.Mode.None;
+                bool outsideNavigation = selectable != null && selectable.navigation.mode == Navigation.Mode.None;
+                bool selects = selectable != null && selectable.isActiveAndEnabled && selectable.StubIsInteractable() && !outsideNavigation;
                 if (selects) system.SetSelectedGameObject(target);
-                else if (SelectionOwner(target) != system.currentSelectedGameObject) system.SetSelectedGameObject(null);
+                else if (!outsideNavigation && SelectionOwner(target) != system.currentSelectedGameObject) system.SetSelectedGameObject(null);
             }
 
             for (Transform t = target.transform; t != null; t = t.parent)

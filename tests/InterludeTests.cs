@@ -140,16 +140,17 @@ public class InterludeTests
     {
         using var play = ToInterlude(1);
         UntilCounterPhase(play);
-        play.Do("wait 2.9");
+        play.Do("press f\nwait 2.9");
         Assert.Contains("Player: animation MoveFWD", play.Screen);
         play.Do("wait 0.2");
         Assert.Contains("Player: animation MoveBack", play.Screen);
         Assert.Contains("Canvas/BattleBanner: animation Boss", play.Screen);
-        Assert.Equal(1f, Fill(play, "BossHealthBar"));
+        Assert.Equal(10f / 12f, Fill(play, "BossHealthBar"), 2);
 
+        // The timed-out phase's damage does not count against this one's cap of 6.
         UntilCounterPhase(play);
         play.Do("press f\npress j\npress f\npress j\npress f");
-        Assert.Equal(0.5f, Fill(play, "BossHealthBar"));
+        Assert.Equal(4f / 12f, Fill(play, "BossHealthBar"), 2);
         Assert.Contains("Player: animation MoveBack", play.Screen);
         Assert.Contains("Canvas/BattleBanner: animation Boss", play.Screen);
     }

@@ -105,6 +105,8 @@ public class MenuTests
         play.Do(ToOptions + "\nclick ControlsButton\nuntil ControlsScene\nwait 0.1");
         Assert.EndsWith("\"F\"", play.Line("BottomLane/KeyboardPrompt/Text"));
         Assert.EndsWith("\"-\"", play.Line("BottomLane/PadPrompt/Text"));
+        play.Do("press upArrow\nwait 0.1\npress downArrow");
+        Assert.Equal("BackButton", Selected);
 
         play.Do("gamepad");
         Assert.EndsWith("\"<sprite=\"PS_Symbols\" index=1 tint=1>\"", play.Line("BottomLane/PadPrompt/Text"));
@@ -127,6 +129,8 @@ public class MenuTests
         play.Do("wait 1.5");
         Assert.Equal(new[] { "audio: Last Verse volume 1 (TrackSourceA)" }, play.Screen.Where(l => l.StartsWith("audio")));
         Assert.EndsWith("scrolled to 100", play.Line("ScrollView"));
+        play.Do("click DownButton\nwait 0.1");
+        Assert.EndsWith("\"Sunrise Drive\"", play.Line("SoundtrackDisplay/SongName"));
 
         play.Do("press escape\nwait 1");
         Assert.Equal("MenuScene", Scenes);

@@ -20,6 +20,7 @@ public static class ControlsScene
 
         var back = Build.Button("BackButton", panel, null, "Back");
         back.gameObject.At(0, -300);
+        Common.Chain(true, back);
         MainSubMenu subMenu = Common.SubMenu("ControlsScene", canvas, back.gameObject, nested: true);
         back.onClick.AddListener(subMenu.CloseButtonHit);
         subMenu.OnNestedFinalBack.AddListener(() => subMenu.LoadAnotherSubMenu("OptionsScene"));

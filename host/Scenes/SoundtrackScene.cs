@@ -37,8 +37,12 @@ public static class SoundtrackScene
             ("scrollWindow", scroll.GetComponent<RectTransform>()), ("audioSourceA", Source("TrackSourceA")),
             ("audioSourceB", Source("TrackSourceB")));
 
-        Common.Button("UpButton", panel, gallery.SelectUp, "Up").gameObject.At(200, 100);
-        Common.Button("DownButton", panel, gallery.SelectDown, "Down").gameObject.At(200, -100);
+        var up = Build.Button("UpButton", panel, gallery.SelectUp, "Up");
+        var down = Build.Button("DownButton", panel, gallery.SelectDown, "Down");
+        up.gameObject.At(200, 100);
+        down.gameObject.At(200, -100);
+        // Outside navigation, so a click leaves the song selected and moves on from it.
+        up.navigation = down.navigation = new Navigation { mode = Navigation.Mode.None };
         var back = Common.Button("BackButton", panel, gallery.CloseGallery, "Back");
         back.gameObject.At(0, -200);
         back.onClick.AddListener(Common.SubMenu("SoundtrackScene", canvas, null).CloseButtonHit);
