@@ -56,7 +56,6 @@ public class GameAssets
     public readonly SongSO InterludeSong;
     public readonly AudioClip MenuMusic = Clip("MenuTheme", 60f);
     public readonly AudioClip HitSound = Clip("HitSound", 0.2f);
-    public readonly AudioClip PauseMusic = Clip("PauseTheme", 30f);
 
     public GameAssets()
     {

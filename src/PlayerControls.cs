@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.InputSystem;
 
@@ -7,7 +6,7 @@ using UnityEngine.InputSystem;
 /// GameplayControls, with the two lane hits, the rush activation and pause, each bound to a key
 /// and a gamepad button.
 /// </summary>
-public class PlayerControls : IDisposable
+public class PlayerControls
 {
     public InputActionAsset asset { get; }
 
@@ -27,12 +26,6 @@ public class PlayerControls : IDisposable
         m_GameplayControls_TopLaneHit = m_GameplayControls.FindAction("TopLaneHit", throwIfNotFound: true);
         m_GameplayControls_ActivateRush = m_GameplayControls.FindAction("ActivateRush", throwIfNotFound: true);
         m_GameplayControls_Pause = m_GameplayControls.FindAction("Pause", throwIfNotFound: true);
-    }
-
-    public void Dispose()
-    {
-        asset.Disable();
-        UnityEngine.Object.Destroy(asset);
     }
 
     public void Enable()

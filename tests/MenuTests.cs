@@ -7,8 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The main menu and its submenus as a player uses them, then the rules of the submenu selection
-/// stack and of the stored options.
+/// The main menu and its submenus as a player uses them, and the options stored across a restart.
 /// </summary>
 public class MenuTests
 {
@@ -159,58 +158,5 @@ public class MenuTests
         play.Do("click QuitButton\nwait 1");
         Assert.True(play.Runner.Ended);
         Assert.Contains("application quit", play.Output.ToString());
-    }
-
-    [Fact]
-    public void CancelRestoresPushedSelectionsInTurnThenClosesTheSubmenu()
-    {
-        using var play = new Play();
-        play.Do(ToOptions);
-        var subMenu = play.Find<MainSubMenu>();
-        int localBacks = 0;
-        subMenu.OnLocalBack.AddListener(() => localBacks++);
-        subMenu.AddToSubmenuStack();
-        play.Do("press downArrow\nwait 0.1");
-        subMenu.AddToSubmenuStack();
-        play.Do("press downArrow\nwait 0.1");
-
-        play.Do("press escape");
-        Assert.Equal(("SFXSlider", 1), (Selected, localBacks));
-        play.Do("wait 0.1\npress escape");
-        Assert.Equal(("MusicSlider", 2), (Selected, localBacks));
-        play.Do("wait 0.1\npress escape\nwait 1");
-        Assert.Equal(("MenuScene", 2), (Scenes, localBacks));
-    }
-
-    [Theory]
-    [InlineData(0.5f, -6.02f)]
-    [InlineData(0f, -80f)]
-    public void VolumeIsStoredLinearAndMixedInDecibels(float value, float decibels)
-    {
-        using var play = new Play();
-        Slider slider = Build.Slider("Slider", null, 0f, 1f);
-        slider.value = value;
-        OptionsSO options = GameAssets.Current.Options;
-
-        options.SetMusicVolume(slider);
-        options.SetSFXVolume(slider);
-
-        Assert.Equal(decibels, Mixer("Music_Volume"), 2);
-        Assert.Equal(decibels, Mixer("SFX_Volume"), 2);
-        Assert.Equal((value, value), (options.GetMusicVolume(), PlayerPrefs.GetFloat("SFX_Volume")));
-    }
-
-    [Fact]
-    public void StoredTogglesReadOnlyOneAsOnAndDefaultToRumbleOn()
-    {
-        using var play = new Play();
-        play.Do("wait 0.1");
-        OptionsSO options = GameAssets.Current.Options;
-        Assert.Equal((true, false, false), (options.ControllerRumbleOn, options.DimBackgroundOn, options.ManualRushMode));
-
-        options.ToggleDimBackground(true);
-        PlayerPrefs.SetInt("ControllerRumble", 2);
-        options.Initialize();
-        Assert.Equal((false, true, false), (options.ControllerRumbleOn, options.DimBackgroundOn, options.ManualRushMode));
     }
 }

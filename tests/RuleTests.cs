@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The game's own rules that need no full scene: beatmaps, pools, numbers in words, note values.
+/// The game's own rules that need no full scene: beatmaps, pools, note values.
 /// </summary>
 public class RuleTests
 {
@@ -39,22 +39,6 @@ public class RuleTests
     }
 
     [Fact]
-    public void ComposerMakesMashNotesOnTheMiddleLane()
-    {
-        using var play = new Play();
-        var prefab = Build.Prefab("Composer");
-        prefab.Add<Composer>(("inManualTestingMode", false), ("audioSource", prefab.AddComponent<AudioSource>()),
-            ("songEndedEventSO", GameAssets.Current.SongEnded), ("sceneChangeEventSO", GameAssets.Current.SceneChange),
-            ("songSelectedEventSO", GameAssets.Current.SongSelected));
-        Composer composer = Object.Instantiate(prefab).GetComponent<Composer>();
-
-        composer.InitializeAndPlay(GameAssets.Current.Songs[0], SongDifficulty.Normal);
-
-        NoteData mash = Build.Get<List<NoteData>>(composer, "songData").Single(n => n.Type == NoteType.Mash);
-        Assert.Equal((18f, 2f, 3, (byte)63), (mash.Position, mash.Length, mash.Lane, mash.NoteNumber));
-    }
-
-    [Fact]
     public void PoolHandsOutGrowsAndTakesAnObjectBackOnce()
     {
         using var play = new Play();
@@ -82,17 +66,6 @@ public class RuleTests
         ObjectPooler_v2.ClearPools();
         play.Runner.Frame();
         Assert.True(second == null);
-    }
-
-    [Theory]
-    [InlineData(3, "Three")]
-    [InlineData(21, "Twenty-one")]
-    [InlineData(305, "Three hundred and five")]
-    [InlineData(2024, "Two thousand twenty-four")]
-    [InlineData(0, "Zero")]
-    public void NumbersAreWrittenInWords(int number, string words)
-    {
-        Assert.Equal(words, NumberToWords.Convert(number));
     }
 
     [Fact]

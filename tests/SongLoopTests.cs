@@ -94,7 +94,9 @@ wait 6";
         Assert.Equal(2, play.Screen.Count(l => l.EndsWith("image DifficultyIcon")));
         Assert.Equal(SongDifficulty.Normal, Build.Get<SongDifficulty>(Build.Get<System.Collections.Generic.List<SongSelectButton>>(play.Find<SongSelectMenu>(), "buttons")[1], "currentDifficulty"));
 
-        play.Do("press escape\nwait 0.1\npress escape\nwait 0.1");
+        play.Do("press escape\nwait 0.1");
+        Assert.EndsWith("SongSelectButton(Clone)/Cover", play.Line("selected"));
+        play.Do("press escape\nwait 0.1");
         Assert.Equal("Canvas/ExitScreenPrompt/ExitPanel/Question: \"Back to the main menu?\"", play.Line("Question"));
         Assert.EndsWith("NoButton", play.Line("selected"));
         play.Do("press enter");
@@ -144,7 +146,7 @@ wait 6";
         Assert.Contains("Canvas/ResultsScreen/Misses: \"[2]\"", play.Screen);
         Assert.Contains("Canvas/ResultsScreen/Rating: \"A\"", play.Screen);
 
-        // Boss defeated: continue leads on to the interlude; in playlist mode the bests show.
+        // A new run on the same PlayerPrefs: the playlist's song submenu shows the bests.
         using var again = new Play(play.PrefsPath);
         again.Do(ToPlaylist + "\npress enter\npress rightArrow");
         Assert.EndsWith("\"[1300]\"", again.Line("HighScore"));

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.InputSystem;
 using UnityEngine.InputSystem.UI;
@@ -21,13 +20,6 @@ public static class Common
 
     public static Transform Canvas(string name = "Canvas") => Build.Ui(name).transform;
 
-    public static Button Button(string name, Transform parent, UnityAction onClick, string label = null)
-    {
-        var button = Build.Button(name, parent, null, label);
-        if (onClick != null) button.onClick.AddListener(onClick);
-        return button;
-    }
-
     /// <summary>A hidden panel with Resume and Exit; exit goes to the menu, build index 0.</summary>
     public static PauseMenuManager PauseMenu(GameAssets a, Transform canvas, AudioSource pauseSound)
     {
@@ -36,8 +28,8 @@ public static class Common
         Build.Text("Title", panel.transform, "Paused");
         var manager = go.Add<PauseMenuManager>(("pauseAction", InputActionReference.Create(a.InputReader.Controls.Pause)), ("pauseMenuPanel", panel),
             ("pauseSound", pauseSound), ("gameResetEvent", a.GameReset));
-        var resume = Button("ResumeButton", panel.transform, manager.ResumeGame, "Resume");
-        Button("ExitButton", panel.transform, () => manager.ExitToMenuButoon(0), "Exit to menu");
+        var resume = Build.Button("ResumeButton", panel.transform, manager.ResumeGame, "Resume");
+        Build.Button("ExitButton", panel.transform, () => manager.ExitToMenuButoon(0), "Exit to menu");
         Build.Set(manager, "firstSelectedButton", resume.gameObject);
         return manager;
     }

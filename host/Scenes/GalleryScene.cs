@@ -17,8 +17,8 @@ public static class GalleryScene
         for (int i = 0; i < images.Length; i++) images[i] = GameAssets.Sprite("Art" + (i + 1));
         var gallery = panel.gameObject.Add<Gallery>(("allImages", images), ("slots", slots));
 
-        var previous = Common.Button("PreviousButton", panel, gallery.PreviousPage, "<");
-        var next = Common.Button("NextButton", panel, gallery.NextPage, ">");
+        var previous = Build.Button("PreviousButton", panel, gallery.PreviousPage, "<");
+        var next = Build.Button("NextButton", panel, gallery.NextPage, ">");
         var back = Build.Button("BackButton", panel, null, "Back");
         Common.Chain(false, previous, next, back);
         MainSubMenu subMenu = Common.SubMenu("GalleryScene", canvas, next.gameObject);

@@ -54,7 +54,7 @@ public static class MenuScene
     /// <summary>A menu button 50 units below the one before; selection keeps its look and is logged.</summary>
     private static Button MenuButton(string name, Transform parent, int row, UnityEngine.Events.UnityAction onClick, string label)
     {
-        var button = Common.Button(name, parent, onClick, label);
+        var button = Build.Button(name, parent, onClick, label);
         var go = button.gameObject.At(0, -50 * row);
         go.AddComponent<HoverToSelect>();
         go.AddComponent<ButtonTransparency>();

@@ -23,7 +23,7 @@ public static class OptionsScene
         back.gameObject.At(0, -360);
         MainSubMenu subMenu = Common.SubMenu("OptionsScene", canvas, music.gameObject);
         back.onClick.AddListener(subMenu.CloseButtonHit);
-        var controls = Common.Button("ControlsButton", panel, () => subMenu.LoadAnotherSubMenu("ControlsScene"), "Controls");
+        var controls = Build.Button("ControlsButton", panel, () => subMenu.LoadAnotherSubMenu("ControlsScene"), "Controls");
         controls.gameObject.At(0, -300);
         Common.Chain(true, music, sfx, rumble, dim, rush, controls, back);
 

@@ -27,7 +27,7 @@ public static class ResultsScene
             ("badSprite", GameAssets.Sprite("SplashBad")),
             ("resultsContinueEventSO", a.ResultsContinue), ("resultsRetryEventSO", a.ResultsRetry));
 
-        var continueButton = Common.Button("ContinueButton", t, results.Continue, "Continue");
+        var continueButton = Build.Button("ContinueButton", t, results.Continue, "Continue");
         Build.Set(results, "continueButtonTextBox", continueButton.GetComponentInChildren<TMPro.TextMeshProUGUI>());
         var start = Build.Go("OnStart");
         var select = start.AddComponent<SelectGameObject>();

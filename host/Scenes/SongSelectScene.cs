@@ -30,14 +30,13 @@ public static class SongSelectScene
         var menuGo = Build.Go("SongSelectMenu");
         menuGo.AddComponent<UnityEngine.InputSystem.PlayerInput>().actions = module.actionsAsset;
         var subMenu = menuGo.Add<MainSubMenu>(("sceneName", story ? "SongSelectScene" : "PlaylistScene"));
+        ExitScreenPrompt prompt = ExitPrompt(a, canvas, out Button no);
         var menu = menuGo.Add<SongSelectMenu>(("songSelectedEventSO", a.SongSelected), ("songs", a.Songs),
-            ("buttonPrefab", SongButton()), ("content", content), ("exitPrompt", ExitPrompt(a, canvas)),
+            ("buttonPrefab", SongButton()), ("content", content), ("exitPrompt", prompt),
             ("heightsFromCenter", new[] { 300f, 220f, 160f, 120f }), ("physicalButtonsCount", 3),
             ("playerInput", menuGo.GetComponent<UnityEngine.InputSystem.PlayerInput>()));
         subMenu.OnLocalBack.AddListener(menu.OnMenuBack);
-
-        ExitScreenPrompt prompt = Build.Get<ExitScreenPrompt>(menu, "exitPrompt");
-        Build.Get<GameObject>(prompt, "firstSelected").GetComponent<Button>().onClick.AddListener(menu.OnMenuBack);
+        no.onClick.AddListener(menu.OnMenuBack);
     }
 
     private static void LevelDisplay(Transform canvas)
@@ -63,16 +62,16 @@ public static class SongSelectScene
         Build.Text("LevelText", sequence.transform).gameObject.AddComponent<LevelDisplayTextBox>();
     }
 
-    private static ExitScreenPrompt ExitPrompt(GameAssets a, Transform canvas)
+    private static ExitScreenPrompt ExitPrompt(GameAssets a, Transform canvas, out Button no)
     {
         var go = Build.Ui("ExitScreenPrompt", canvas);
         var panel = Build.Ui("ExitPanel", go.transform);
         Build.Text("Question", panel.transform, "Back to the main menu?");
         var transitioner = go.AddComponent<SceneTransitioner>();
-        var yes = Common.Button("YesButton", panel.transform, a.GameReset.RaiseEvent, "Yes");
+        var yes = Build.Button("YesButton", panel.transform, a.GameReset.RaiseEvent, "Yes");
         yes.gameObject.At(-50, 0);
         yes.onClick.AddListener(() => transitioner.LoadScene("MenuScene"));
-        var no = Build.Button("NoButton", panel.transform, null, "No");
+        no = Build.Button("NoButton", panel.transform, null, "No");
         no.gameObject.At(50, 0);
         return go.Add<ExitScreenPrompt>(("firstSelected", no.gameObject), ("menu", panel));
     }
@@ -87,7 +86,7 @@ public static class SongSelectScene
         var button = prefab.AddComponent<SongSelectButton>();
         Transform t = prefab.transform;
 
-        var cover = Common.Button("Cover", t, button.OnButtonClick, "");
+        var cover = Build.Button("Cover", t, button.OnButtonClick, "");
         var submenu = Build.Ui("Submenu", t).transform;
 
         var difficultyPrefab = Build.Prefab("DifficultyButton", ui: true);
@@ -108,7 +107,7 @@ public static class SongSelectScene
             ("difficultyIconPrefab", icon), ("difficultyIconContainer", Build.Ui("DifficultyIcons", submenu).transform),
             ("highscoreTextBox", Build.Text("HighScore", submenu)), ("maxComboTextBox", Build.Text("MaxCombo", submenu)),
             ("rankTextBox", Build.Text("Rank", submenu)),
-            ("playButton", Common.Button("PlayButton", submenu, button.SongChosen, "Play").gameObject));
+            ("playButton", Build.Button("PlayButton", submenu, button.SongChosen, "Play").gameObject));
         return button;
     }
 }

@@ -43,7 +43,7 @@ public static class SoundtrackScene
         down.gameObject.At(200, -100);
         // Outside navigation, so a click leaves the song selected and moves on from it.
         up.navigation = down.navigation = new Navigation { mode = Navigation.Mode.None };
-        var back = Common.Button("BackButton", panel, gallery.CloseGallery, "Back");
+        var back = Build.Button("BackButton", panel, gallery.CloseGallery, "Back");
         back.gameObject.At(0, -200);
         back.onClick.AddListener(Common.SubMenu("SoundtrackScene", canvas, null).CloseButtonHit);
     }

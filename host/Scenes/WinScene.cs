@@ -14,7 +14,7 @@ public static class WinScene
 
         Build.Text("Message", canvas, "You beat every boss!");
         var transitioner = canvas.gameObject.AddComponent<SceneTransitioner>();
-        var button = Common.Button("MenuButton", canvas, a.GameReset.RaiseEvent, "Back to menu");
+        var button = Build.Button("MenuButton", canvas, a.GameReset.RaiseEvent, "Back to menu");
         button.onClick.AddListener(() => transitioner.LoadScene("MenuScene"));
 
         var start = Build.Go("OnStart");

@@ -70,8 +70,6 @@ namespace UnityEngine.InputSystem
             throw new InvalidOperationException("Cannot read value of type " + typeof(TValue).Name + " from action " + name);
         }
 
-        public override string ToString() => name;
-
         internal void StubClearState()
         {
             m_Vector = Vector2.zero;

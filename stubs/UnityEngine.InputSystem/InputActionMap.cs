@@ -32,7 +32,5 @@ namespace UnityEngine.InputSystem
         {
             foreach (var action in m_Actions) action.Disable();
         }
-
-        public override string ToString() => name;
     }
 }

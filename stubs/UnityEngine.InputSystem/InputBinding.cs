@@ -9,7 +9,5 @@ namespace UnityEngine.InputSystem
         public string name { get; set; }
         public bool isComposite { get; set; }
         public bool isPartOfComposite { get; set; }
-
-        public override string ToString() => path;
     }
 }

@@ -32,7 +32,5 @@ namespace UnityEngine.InputSystem
         }
 
         internal float StubReadMagnitude() => m_Up != null ? StubReadVector().magnitude : (m_IsDown ? 1f : 0f);
-
-        public override string ToString() => path;
     }
 }

@@ -6,7 +6,7 @@ namespace UnityEngine.UI
 {
     public class ContentSizeFitter : UIBehaviour
     {
-        public enum FitMode { Unconstrained, MinSize, PreferredSize }
+        public enum FitMode { Unconstrained, PreferredSize }
 
         [SerializeField] private FitMode m_VerticalFit;
 

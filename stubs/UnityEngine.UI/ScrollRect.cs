@@ -1,10 +1,10 @@
-// Stand-in for UnityEngine.UI.ScrollRect (Unity UI package): a scroll area whose drag handlers can be overridden;
-// no pointer drags reach the stand-in, so the base handlers have nothing to move; content is only held.
+// Stand-in for UnityEngine.UI.ScrollRect (Unity UI package): a scroll area whose drag methods can be overridden;
+// no pointer drags reach the stand-in, so they have nothing to move; content is only held.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
+    public class ScrollRect : UIBehaviour
     {
         [SerializeField] private RectTransform m_Content;
 

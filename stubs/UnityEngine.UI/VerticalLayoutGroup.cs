@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.UI.VerticalLayoutGroup (Unity UI package): after each frame's updates it stacks its
-// active children top-down by their heights and spacing (centre pivots, from the top edge); preferredHeight is
+// active children top-down by their heights (centre pivots, from the top edge, no spacing); preferredHeight is
 // their total, which a ContentSizeFitter reads.
 using UnityEngine.EventSystems;
 
@@ -7,14 +7,6 @@ namespace UnityEngine.UI
 {
     public class VerticalLayoutGroup : UIBehaviour
     {
-        [SerializeField] private float m_Spacing;
-
-        public float spacing
-        {
-            get => m_Spacing;
-            set => m_Spacing = value;
-        }
-
         public virtual float preferredHeight { get; private set; }
 
         private void LateUpdate()
@@ -23,7 +15,6 @@ namespace UnityEngine.UI
             foreach (Transform child in transform)
             {
                 if (!child.gameObject.activeSelf || !(child is RectTransform rt)) continue;
-                if (y > 0f) y += m_Spacing;
                 rt.anchoredPosition = new Vector2(rt.anchoredPosition.x, -y - rt.sizeDelta.y / 2f);
                 y += rt.sizeDelta.y;
             }

@@ -129,19 +129,18 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Calls the event's method (private too, most-derived declaration) on every MonoBehaviour of this GameObject.</summary>
+        /// <summary>Calls the event's method (no parameters, private too, most-derived declaration) on every MonoBehaviour of this GameObject.</summary>
         private void SendEvent(AnimationEvent e, AnimationClip clip)
         {
             bool received = false;
             foreach (MonoBehaviour behaviour in gameObject.GetComponents<MonoBehaviour>())
             {
-                MethodInfo method = FindMethod(behaviour.GetType(), e.functionName);
+                MethodInfo method = StubRuntime.FindMethod(behaviour.GetType(), e.functionName);
                 if (method == null) continue;
-                object[] args = method.GetParameters().Length == 0 ? null : new object[] { e };
                 received = true;
                 try
                 {
-                    method.Invoke(behaviour, args);
+                    method.Invoke(behaviour, null);
                 }
                 catch (TargetInvocationException ex)
                 {
@@ -150,23 +149,6 @@ namespace UnityEngine
             }
             if (!received)
                 Debug.LogError("AnimationEvent '" + e.functionName + "' on animation '" + clip.name + "' has no receiver on '" + name + "'.");
-        }
-
-        /// <summary>The most-derived method of that name taking nothing or the AnimationEvent.</summary>
-        private static MethodInfo FindMethod(System.Type type, string methodName)
-        {
-            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-            for (System.Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-            {
-                foreach (MethodInfo method in t.GetMethods(flags))
-                {
-                    if (method.Name != methodName) continue;
-                    ParameterInfo[] parameters = method.GetParameters();
-                    if (parameters.Length == 0 || (parameters.Length == 1 && parameters[0].ParameterType == typeof(AnimationEvent)))
-                        return method;
-                }
-            }
-            return null;
         }
     }
 }

@@ -18,7 +18,5 @@ namespace UnityEngine
             center = (lo + hi) * 0.5f;
             size = hi - lo;
         }
-
-        public override string ToString() => "Center: " + center + ", Extents: " + size * 0.5f;
     }
 }

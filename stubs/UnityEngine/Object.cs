@@ -21,8 +21,6 @@ namespace UnityEngine
             set => objectName = value ?? "";
         }
 
-        public override string ToString() => name + " (" + GetType().FullName + ")";
-
         // A destroyed object compares equal to null, as in Unity.
         static bool IsNull(Object o) => ReferenceEquals(o, null) || o.stubDestroyed;
 
