@@ -29,15 +29,19 @@ public class AccuracyDisplayManager : MonoBehaviour
     void OnEnable()
     {
         noteHitEventSO.OnEventRaised += OnNoteHit;
-        // These lambdas are never unsubscribed because an anonymous delegate cannot be removed, so
-        // each enable adds another pair.
-        rushActiveEventSO.OnEventRaised += () => inRushMode = true;
-        rushDeactiveEventSO.OnEventRaised += () => inRushMode = false;
+        rushActiveEventSO.OnEventRaised += OnRushActive;
+        rushDeactiveEventSO.OnEventRaised += OnRushDeactive;
     }
 
     void OnDisable() {
         noteHitEventSO.OnEventRaised -= OnNoteHit;
+        rushActiveEventSO.OnEventRaised -= OnRushActive;
+        rushDeactiveEventSO.OnEventRaised -= OnRushDeactive;
     }
+
+    private void OnRushActive() => inRushMode = true;
+
+    private void OnRushDeactive() => inRushMode = false;
 
     private void OnNoteHit(HitNoteData hitData)
     {

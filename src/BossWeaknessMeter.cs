@@ -40,14 +40,20 @@ public class BossWeaknessMeter : MonoBehaviour
     void OnEnable()
     {
         noteHitEventSO.OnEventRaised += OnNoteHit;
-        rushModeStartEventSO.OnEventRaised += () => { inRushMode = true; };
-        rushModeEndEventSO.OnEventRaised += () => { inRushMode = false; };
+        rushModeStartEventSO.OnEventRaised += OnRushModeStart;
+        rushModeEndEventSO.OnEventRaised += OnRushModeEnd;
     }
 
     void OnDisable()
     {
         noteHitEventSO.OnEventRaised -= OnNoteHit;
+        rushModeStartEventSO.OnEventRaised -= OnRushModeStart;
+        rushModeEndEventSO.OnEventRaised -= OnRushModeEnd;
     }
+
+    void OnRushModeStart() => inRushMode = true;
+
+    void OnRushModeEnd() => inRushMode = false;
     
     private void Start()
     {

@@ -151,6 +151,7 @@ public class Composer : MonoBehaviour
             if (sceneChangeTimer <= 0)
             {
                 sceneChangeEventSO.RaiseEvent();
+                songStarted = false;
             }
             
             return;
@@ -160,7 +161,7 @@ public class Composer : MonoBehaviour
         songPositionInBeats = songPosition / secPerBeat;
 
         //Check if song ended
-        if (songPosition >= song.AudioClip.length + songEndingBeats)
+        if (songPosition >= song.AudioClip.length + songEndingBeats * secPerBeat)
         {
             songOver = true;
             songEndedEventSO.RaiseEvent();

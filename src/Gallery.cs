@@ -17,7 +17,7 @@ public class Gallery : MonoBehaviour
     public void NextPage()
     {
         // Ten images at 4 per page gives 3 pages, maxPage 2; with no images maxPage is -1 and
-        // paging stays at or below 0.
+        // paging stays at 0.
         int maxPage = Mathf.CeilToInt((float)allImages.Length / imagesPerPage) - 1;
         currentPage++;
         if (currentPage > maxPage)
@@ -34,7 +34,7 @@ public class Gallery : MonoBehaviour
         currentPage--;
         if (currentPage < 0)
         {
-            currentPage = maxPage;
+            currentPage = Mathf.Max(maxPage, 0);
         }
         UpdatePage();
     }

@@ -10,8 +10,8 @@ public class IntEventSO : ScriptableObject
     public event UnityAction<int> OnEventRaised;
 
     /// <summary>
-    /// The context menu only fires with the default argument, so a value cannot be typed in the
-    /// editor.
+    /// The context menu takes only methods without parameters, so its Activate entry does not
+    /// raise this event.
     /// </summary>
     [ContextMenu("Activate")]
     public void RaiseEvent(int value)

@@ -45,9 +45,9 @@ public class InterludeBoss : MonoBehaviour
 
     private void CalculateNextNoteBeats()
     {
-        // Past the last note the previous beat values are kept; Update stops reading them because
-        // of its index check.
-        if (nextNoteIndex >= currentMoveNotes.Length) return;
+        // Past the last note, or once a stagger has cleared the move, the previous beat values are
+        // kept; Update stops reading them because of its checks.
+        if (currentMoveNotes == null || nextNoteIndex >= currentMoveNotes.Length) return;
 
         nextNoteStartBeat = anchor + currentMoveNotes[nextNoteIndex].Position;
         // The note's end beat is where it should reach the player, LeadInBeats after it appears.

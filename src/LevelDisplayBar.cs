@@ -81,8 +81,8 @@ public class LevelDisplayBar : MonoBehaviour
 
         if (fillBar != null)
         {
-            // Example: level 2 of 5 gives 2/4 = 0.5. With a single level the divisor is zero.
-            fillBar.fillAmount = (float)currentLevel / (float)(bossLevel - 1);
+            // Example: level 3 of 5 gives 2/4 = 0.5. With a single level the divisor is zero.
+            fillBar.fillAmount = (float)(currentLevel - 1) / (float)(bossLevel - 1);
         }
     }
 }

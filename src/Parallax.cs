@@ -33,7 +33,7 @@ public class Parallax : MonoBehaviour
 
     private void Update()
     {
-        var direction = Vector3.left;
+        var direction = scrollLeft ? Vector3.left : Vector3.right;
         
         //Move the whole thing
         transform.Translate( moveSpeed * Time.deltaTime * direction);

@@ -99,6 +99,7 @@ public class ResultsScreen : MonoBehaviour
         if (song.TrackArt)
         {
             trackArt.sprite = song.TrackArt;
+            trackArt.enabled = true;
         }
         else
         {

@@ -12,6 +12,7 @@ public class SceneTransitionManager : MonoBehaviour
     [SerializeField] private float duration = 0.25f;
 
     private Material matInstance;
+    private Coroutine transition;
     private readonly int progressProperty = Shader.PropertyToID("_Progress");
 
     private void Awake()
@@ -31,14 +32,15 @@ public class SceneTransitionManager : MonoBehaviour
         img.material = matInstance;
     }
 
+    // A call while a transition is still running is ignored, so the scene loads once.
     public void LoadScene(string sceneName)
     {
-        StartCoroutine(TransitionRoutine(sceneName));
+        if (transition == null) transition = StartCoroutine(TransitionRoutine(sceneName));
     }
 
     public void LoadScene(int sceneNum)
     {
-        StartCoroutine(TransitionRoutine(sceneNum));
+        if (transition == null) transition = StartCoroutine(TransitionRoutine(sceneNum));
     }
 
     private IEnumerator TransitionRoutine(string sceneName)
@@ -75,6 +77,7 @@ public class SceneTransitionManager : MonoBehaviour
         }
         matInstance.SetFloat(progressProperty, 1f);
         PauseMenuManager.CanBePaused = true;
+        transition = null;
     }
 
     private IEnumerator TransitionRoutine(int sceneNum)
@@ -106,5 +109,6 @@ public class SceneTransitionManager : MonoBehaviour
         }
         matInstance.SetFloat(progressProperty, 1f);
         PauseMenuManager.CanBePaused = true;
+        transition = null;
     }
 }

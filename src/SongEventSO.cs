@@ -10,7 +10,8 @@ public class SongEventSO : ScriptableObject
     public event UnityAction<SongSO, SongDifficulty> OnEventRaised;
 
     /// <summary>
-    /// Invoked from the context menu, both arguments arrive as their defaults.
+    /// The context menu takes only methods without parameters, so its Activate entry does not
+    /// raise this event.
     /// </summary>
     [ContextMenu("Activate")]
     public void RaiseEvent(SongSO value, SongDifficulty difficulty)

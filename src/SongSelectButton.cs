@@ -95,8 +95,7 @@ public class SongSelectButton : MonoBehaviour
         if (trackArtImage && currentSong.TrackArt) {
             trackArtImage.enabled = true;
             trackArtImage.sprite = currentSong.TrackArt;
-        } else {
-            // Also reached when trackArtImage is missing, where this line throws.
+        } else if (trackArtImage) {
             trackArtImage.enabled = false;
         }
 

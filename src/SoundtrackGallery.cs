@@ -264,19 +264,21 @@ public class SoundtrackGallery : MonoBehaviour
 			StopCoroutine(audioCoroutine); 
 		}
         
+        // Both sources stop, as the other one may still be fading out.
         if (activeSource != null) 
         { 
-            activeSource.Stop(); 
+            audioSourceA.Stop(); 
+            audioSourceB.Stop(); 
             activeSource.volume = 0f; 
         }
 
         foreach (AudioSource source in mutedSources)
         {
-            // Sources destroyed while the gallery was open are skipped.
+            // Sources destroyed while the gallery was open are skipped; their volume was never
+            // changed here.
             if (source != null) 
             { 
                 source.UnPause(); 
-                source.volume = 1f; 
             }
         }
     }

@@ -9,8 +9,8 @@ public class TogglesController : MonoBehaviour
     /// <summary>
     /// Static, so every instance and scene shares these flags.
     /// </summary>
-    public static bool isVibrateEnabled;
-    public static bool isDimmerEnabled;
+    public static bool isVibrateEnabled = true;
+    public static bool isDimmerEnabled = false;
     
     public void ToggleVibrate()
     {
@@ -25,8 +25,8 @@ public class TogglesController : MonoBehaviour
     
     private void Awake()
     {
-        // Any instance waking resets both flags to these defaults and drops earlier choices.
-        isVibrateEnabled = true;
-        isDimmerEnabled = false;
+        // The toggles show the shared flags, which start at these defaults and keep later choices.
+        vibrateToggle.isOn = isVibrateEnabled;
+        dimToggle.isOn = isDimmerEnabled;
     }
 }

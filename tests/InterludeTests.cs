@@ -15,13 +15,13 @@ public class InterludeTests
     /// <summary>Story mode at that level with its song chosen, then the fight, through the game's own event channels.</summary>
     private static Play ToInterlude(int level)
     {
-        var play = new Play().Do("wait 0.5\npress enter\nuntil SongSelectScene");
+        var play = new Play().Do("wait 0.5\npress enter\nuntil SongSelectScene\nwait 0.3");
         GameAssets a = GameAssets.Current;
         a.SongSelected.RaiseEvent(a.Songs[level == 3 ? 2 : 0], SongDifficulty.Normal);
         for (int i = 1; i < level; i++)
         {
             a.InterludeWin.RaiseEvent();
-            play.Do("until SongSelectScene");
+            play.Do("until SongSelectScene\nwait 0.3");
         }
         a.ResultsContinue.RaiseEvent();
         return play.Do("until JalranoTestScene");
@@ -188,7 +188,7 @@ public class InterludeTests
         Assert.Contains("Canvas/BossHealthBar/Fill: fill 0", seen);
         Assert.Equal("Canvas/Message: \"You beat every boss!\"", play.Line("Message"));
 
-        play.Do("press enter\nuntil MenuScene\nwait 0.5\npress enter\nuntil SongSelectScene\nwait 2.5");
+        play.Do("wait 0.3\npress enter\nuntil MenuScene\nwait 0.5\npress enter\nuntil SongSelectScene\nwait 2.5");
         Assert.Equal("Canvas/LevelDisplaySequence/LevelText: \"One\"", play.Line("LevelText"));
     }
 }

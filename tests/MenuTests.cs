@@ -134,6 +134,10 @@ public class MenuTests
         play.Do("press escape\nwait 1");
         Assert.Equal("MenuScene", Scenes);
         Assert.Equal(new[] { "audio: MenuTheme volume 1 (MenuMusic)" }, play.Screen.Where(l => l.StartsWith("audio")));
+
+        // The Back button closes it in the middle of a fade: the fading track stops too.
+        play.Do("click SoundtrackButton\nuntil SoundtrackScene\nwait 0.6\npress upArrow\nwait 0.1\nclick BackButton\nwait 0.1");
+        Assert.Equal(new[] { "audio: MenuTheme volume 1 (MenuMusic)" }, play.Screen.Where(l => l.StartsWith("audio")));
     }
 
     [Fact]

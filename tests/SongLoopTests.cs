@@ -116,7 +116,7 @@ wait 6";
         Assert.EndsWith("LevelText: \"One\"", play.Line("LevelText"));
         Assert.Equal(new[] { "LevelReached", "Level", "BossLevel" },
             play.Screen.Where(l => l.Contains("LevelNode(Clone)")).Select(l => l.Split(' ').Last()));
-        Assert.EndsWith("image LevelFill fill 0.5", play.Line("Fill"));
+        Assert.EndsWith("image LevelFill fill 0", play.Line("Fill"));
         Assert.False(SongSelectMenu.IsActive);
         play.Do("wait 1");
         Assert.True(SongSelectMenu.IsActive);
@@ -244,13 +244,15 @@ wait 6";
     public void TransitionsWipeOutLoadAndWipeIn()
     {
         using var play = new Play();
-        play.Do("wait 0.5\nclick StoryButton\nwait 0.2");
+        play.Do("wait 0.5\nclick StoryButton\nwait 0.1\nclick StoryButton\nwait 0.1");
         Assert.Equal("MenuScene", StubEngine.LoadedScenes()[0].name);
         Assert.False(PauseMenuManager.CanBePaused);
         play.Do("until SongSelectScene\nwait 0.1");
         Assert.False(PauseMenuManager.CanBePaused);
         play.Do("wait 0.2");
         Assert.True(PauseMenuManager.CanBePaused);
+        play.Do("wait 1");
+        Assert.Single(play.Output.ToString().Split('\n'), l => l.EndsWith("scene loaded: SongSelectScene"));
     }
 
     [Fact]
