@@ -108,7 +108,7 @@ public class NoteManager : MonoBehaviour, IHitReceiver
         {
             // Each press adds one hit; the note is removed as an automatic Perfect once the
             // required count is reached.
-            if (mashNote.RecieveMashHit())
+            if (mashNote.ReceiveMashHit())
             {
                 RemoveNote(mashNote, false, true);
             }

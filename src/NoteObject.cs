@@ -199,7 +199,7 @@ public class NoteObject : MonoBehaviour
     /// Returns true once the hit count reaches the required count; a requirement of 0 or less
     /// completes on the first hit.
     /// </summary>
-    public bool RecieveMashHit()
+    public bool ReceiveMashHit()
     {
         mashHitsReceived++;
         SpawnHitVFX();

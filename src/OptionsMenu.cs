@@ -19,10 +19,10 @@ public class OptionsMenu : MonoBehaviour
 
     private void Start()
     {
-        InitalizeOptionsMenu();
+        InitializeOptionsMenu();
     }
 
-    private void InitalizeOptionsMenu()
+    private void InitializeOptionsMenu()
     {
         musicSlider.value = optionsSO.GetMusicVolume();
         sfxSlider.value = optionsSO.GetSFXVolume();

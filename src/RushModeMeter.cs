@@ -14,7 +14,7 @@ public class RushModeMeter : MonoBehaviour
     [Header("Options")]
     [SerializeField] OptionsSO options;
 
-    [Header("Commponents")]
+    [Header("Components")]
     [SerializeField] TextMeshProUGUI meterAmountTextBox;
     [SerializeField] GameObject activateRushIndicator;
 

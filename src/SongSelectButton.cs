@@ -135,7 +135,7 @@ public class SongSelectButton : MonoBehaviour
         anim.SetBool("Selected", false);
     }
 
-    public void SetInteractibility(bool value) {
+    public void SetInteractability(bool value) {
         if (coverButton != null) 
         {
             canvasGroup.interactable = value;

@@ -364,11 +364,11 @@ public class SongSelectMenu : MonoBehaviour
             // Assign Data
             buttons[i].SetSong(currentFilteredSongs[dataIndex]);
             
-            // Set Interactibility (only center is active)
+            // Set Interactability (only center is active)
             bool isCenter = (i == mid);
             // Only the center slot is interactable. Other slots are deselected and their submenus
             // closed after every shift.
-            buttons[i].SetInteractibility(isCenter);
+            buttons[i].SetInteractability(isCenter);
             
             // Close submenus on non-center buttons
             if (!isCenter)
