@@ -18,7 +18,7 @@ public class InterludeNoteObject : MonoBehaviour
     [SerializeField] private SFXPlayer hitSFX;
 
     private Vector3 spawnPos, endPos;
-    private float leadInInBeats, targetBeat;
+    private float leadInBeats, targetBeat;
     private SpriteRenderer sRend;
 
     private void Awake()
@@ -30,13 +30,13 @@ public class InterludeNoteObject : MonoBehaviour
     {
         spawnPos = spawn;
         endPos = end;
-        leadInInBeats = leadIn;
+        leadInBeats = leadIn;
         transform.position = spawnPos;
         // 1: Lane 1 | 0: Lane 0
         sRend.sprite = noteData.Lane == 1 ? bottomSprite : topSprite;
         // Target beat is fixed at init time, so the note arrives exactly leadIn beats later
         // regardless of its data position.
-        targetBeat = InterludeConductor.Instance.CurrentBeat + leadInInBeats;
+        targetBeat = InterludeConductor.Instance.CurrentBeat + leadInBeats;
     }
 
     private void Update() 
@@ -44,7 +44,7 @@ public class InterludeNoteObject : MonoBehaviour
         float currentBeat = InterludeConductor.Instance.CurrentBeat;
         float timeUntilHit = (float)targetBeat - currentBeat;
         // With leadIn 4 and 1 beat left, progress is 0.75; leadIn of zero divides by zero.
-        float progress = 1f - (timeUntilHit / leadInInBeats);
+        float progress = 1f - (timeUntilHit / leadInBeats);
         transform.position = Vector3.LerpUnclamped(spawnPos, endPos, progress);
         // LerpUnclamped lets the note overshoot slightly past the end point before it is destroyed
         // 0.1 beats late.

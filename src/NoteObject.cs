@@ -29,7 +29,7 @@ public class NoteObject : MonoBehaviour
 
     Vector3 spawnPos;
     Vector3 endPos;
-    float leadInInBeats;
+    float leadInBeats;
     int mashHitsReceived = 0;
 
     SpriteRenderer[] cachedSpriteRenderers;
@@ -58,7 +58,7 @@ public class NoteObject : MonoBehaviour
         Data = noteData;
         spawnPos = spawn;
         endPos = end;
-        leadInInBeats = leadIn;
+        leadInBeats = leadIn;
 
         transform.position = spawnPos;
 
@@ -73,7 +73,7 @@ public class NoteObject : MonoBehaviour
         var distance = Vector2.Distance(spawnPos, endPos);
         // Turns beat length into world units; a 10-unit path with a 4-beat lead-in gives 2.5 units
         // per beat, so a 2-beat hold is 5 units long.
-        float unitsPerBeat = distance / leadInInBeats;
+        float unitsPerBeat = distance / leadInBeats;
 
         float holdVisualLength = Data.Length * unitsPerBeat;
 
@@ -105,9 +105,9 @@ public class NoteObject : MonoBehaviour
 
             if (IsBeingHeld)
             {
-                float waveAmplitude = 5f;
-                float waveFrequency = 0.05f;
-                float wave = Mathf.Sin(Time.time * waveAmplitude + i) * waveFrequency;
+                float waveFrequency = 5f;
+                float waveAmplitude = 0.05f;
+                float wave = Mathf.Sin(Time.time * waveFrequency + i) * waveAmplitude;
                 point.x += wave;
                 point.y += wave;
             }
@@ -124,10 +124,10 @@ public class NoteObject : MonoBehaviour
         float startTime = Data.Position - songPositionInBeats;
         // Progress is 0 at the spawn point and 1 at the end point; values above 1 carry the note
         // past the end point.
-        float startProgress = 1f - (startTime / leadInInBeats);
+        float startProgress = 1f - (startTime / leadInBeats);
 
         float endTime = (Data.Position + Data.Length) - songPositionInBeats;
-        float endProgress = 1f - (endTime / leadInInBeats);
+        float endProgress = 1f - (endTime / leadInBeats);
 
         if (Data.Type == NoteType.Hold)
         {
