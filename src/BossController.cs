@@ -50,7 +50,7 @@ public class BossController : MonoBehaviour
         float attackAnimationBeatLength = SecondsToBeats(attackAnimation.length);
         
         //Calculate the targetTime using the rails we set on the project, and animation length
-        float attackTime = (float)songData[nextAttackIndex].Position - projectileFlightBeats - (attackAnimationBeatLength * attackEventNormalizedTime);
+        float attackTime = songData[nextAttackIndex].Position - projectileFlightBeats - (attackAnimationBeatLength * attackEventNormalizedTime);
         // Warning lead is in beats, counted back from the attack start.
         float warningTime = attackTime - this.warningTime;
 
@@ -77,7 +77,7 @@ public class BossController : MonoBehaviour
     public void SpawnNoteFromAnimation()
     {
         // Calculate remaining beats from current moment
-        float beatsUntilHit = (float)currentFiringNote.Position - Composer.Instance.SongPositionInBeats;
+        float beatsUntilHit = currentFiringNote.Position - Composer.Instance.SongPositionInBeats;
 
         NoteManager.Instance.SpawnBossProjectile(
             currentFiringNote,
@@ -90,7 +90,7 @@ public class BossController : MonoBehaviour
     public void InstantNote()
     {
         // Calculate remaining beats from current moment
-        float beatsUntilHit = (float)currentFiringNote.Position - Composer.Instance.SongPositionInBeats;
+        float beatsUntilHit = currentFiringNote.Position - Composer.Instance.SongPositionInBeats;
 
         NoteManager.Instance.SpawnBossProjectile(
             currentFiringNote,

@@ -42,7 +42,7 @@ public class InterludeNoteObject : MonoBehaviour
     private void Update() 
     {
         float currentBeat = InterludeConductor.Instance.CurrentBeat;
-        float timeUntilHit = (float)targetBeat - currentBeat;
+        float timeUntilHit = targetBeat - currentBeat;
         // With leadIn 4 and 1 beat left, progress is 0.75; leadIn of zero divides by zero.
         float progress = 1f - (timeUntilHit / leadInBeats);
         transform.position = Vector3.LerpUnclamped(spawnPos, endPos, progress);

@@ -82,7 +82,7 @@ public class LevelDisplayBar : MonoBehaviour
         if (fillBar != null)
         {
             // Example: level 3 of 5 gives 2/4 = 0.5. With a single level the divisor is zero.
-            fillBar.fillAmount = (float)(currentLevel - 1) / (float)(bossLevel - 1);
+            fillBar.fillAmount = (float)(currentLevel - 1) / (bossLevel - 1);
         }
     }
 }

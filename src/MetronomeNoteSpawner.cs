@@ -95,11 +95,11 @@ public class MetronomeNoteSpawner : MonoBehaviour
     {
         float currentBeat = conductor.CurrentBeat;
         // Picks the note nearest in time in this lane, early or late; null when the lane is empty.
-        MetronomeNote closestInLane = activeNotes.Where(n => n.Lane == lane).OrderBy(n => Mathf.Abs((float)n.StartBeat - currentBeat)).FirstOrDefault();
+        MetronomeNote closestInLane = activeNotes.Where(n => n.Lane == lane).OrderBy(n => Mathf.Abs(n.StartBeat - currentBeat)).FirstOrDefault();
 
         if (closestInLane == null) return;
 
-        float diff = (float)closestInLane.StartBeat - currentBeat;  // can be positive
+        float diff = closestInLane.StartBeat - currentBeat;  // can be positive
 
         float absDiff = Mathf.Abs(diff);
         if (absDiff <= hitWindow)

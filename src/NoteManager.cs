@@ -205,7 +205,7 @@ public class NoteManager : MonoBehaviour, IHitReceiver
             NoteObject topNote = SpawnIndividualNote(topNoteData);
 
             // Create connector between the two notes
-            NoteConnector connector = ObjectPooler_v2.DequeueObject<NoteConnector>("Connector").GetComponent<NoteConnector>();
+            NoteConnector connector = ObjectPooler_v2.DequeueObject<NoteConnector>("Connector");
             connector.Setup(bottomNote, topNote);
         }
         else

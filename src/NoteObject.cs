@@ -118,8 +118,7 @@ public class NoteObject : MonoBehaviour
 
     void Update()
     {
-        var composer = Composer.Instance;
-        float songPositionInBeats = composer.SongPositionInBeats;
+        float songPositionInBeats = Composer.Instance.SongPositionInBeats;
 
         float startTime = Data.Position - songPositionInBeats;
         // Progress is 0 at the spawn point and 1 at the end point; values above 1 carry the note

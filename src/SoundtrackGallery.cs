@@ -81,12 +81,9 @@ public class SoundtrackGallery : MonoBehaviour
             lastSelectedRT = currentSelected.GetComponent<RectTransform>();
         }
 
-        RectTransform targetRT = lastSelectedRT;
-        RectTransform scrollWindowRT = scrollWindow; 
-
-        float buttonY = targetRT.anchoredPosition.y;
-        float buttonHeight = targetRT.rect.height;
-        float scrollWindowHeight = scrollWindowRT.rect.height;
+        float buttonY = lastSelectedRT.anchoredPosition.y;
+        float buttonHeight = lastSelectedRT.rect.height;
+        float scrollWindowHeight = scrollWindow.rect.height;
 
         float scrollWindowTopY = -scrollWindowHeight / 2f;
         
@@ -95,9 +92,8 @@ public class SoundtrackGallery : MonoBehaviour
         float desiredContentY = -buttonY - (buttonHeight / 2f) + scrollWindowTopY;
 
         float contentHeight = contentRT.rect.height;
-        float viewHeight = scrollWindowRT.rect.height;
         // Content shorter than the window gives a range of [0, 0], so it never scrolls.
-        float maxScrollY = Mathf.Max(0f, contentHeight - viewHeight);
+        float maxScrollY = Mathf.Max(0f, contentHeight - scrollWindowHeight);
 
         desiredContentY = Mathf.Clamp(desiredContentY, 0f, maxScrollY);
 
