@@ -50,9 +50,9 @@ public class OptionsSO : ScriptableObject
         audioMixer.SetFloat(MIXER_SFX, Mathf.Log10(Mathf.Max(volSFX, 0.0001f)) * 20);
 
         // Toggles
-        controllerRumbleOn = PlayerPrefs.GetInt(TOGGLE_RUMBLE, 1) == 1 ? true : false;
-        dimBackgroundOn = PlayerPrefs.GetInt(TOGGLE_DIMBG, 0) == 1 ? true : false;
-        manualRushMode = PlayerPrefs.GetInt(TOGGLE_MANUALRUSH, 0) == 1 ? true : false;
+        controllerRumbleOn = PlayerPrefs.GetInt(TOGGLE_RUMBLE, 1) == 1;
+        dimBackgroundOn = PlayerPrefs.GetInt(TOGGLE_DIMBG, 0) == 1;
+        manualRushMode = PlayerPrefs.GetInt(TOGGLE_MANUALRUSH, 0) == 1;
     }
 
     /// <summary>
@@ -88,20 +88,20 @@ public class OptionsSO : ScriptableObject
         controllerRumbleOn = value;
         
         // Toggles are stored as 1 or 0; any other stored int reads as false.
-        PlayerPrefs.SetInt(TOGGLE_RUMBLE, value == true ? 1 : 0);
+        PlayerPrefs.SetInt(TOGGLE_RUMBLE, value ? 1 : 0);
     }
     
     public void ToggleDimBackground(bool value)
     {
         dimBackgroundOn = value;
         
-        PlayerPrefs.SetInt(TOGGLE_DIMBG, value == true ? 1 : 0);
+        PlayerPrefs.SetInt(TOGGLE_DIMBG, value ? 1 : 0);
     }
 
     public void ToggleManualRushMode(bool value)
     {
         manualRushMode = value;
 
-        PlayerPrefs.SetInt(TOGGLE_MANUALRUSH, value == true ? 1 : 0);
+        PlayerPrefs.SetInt(TOGGLE_MANUALRUSH, value ? 1 : 0);
     }
 }

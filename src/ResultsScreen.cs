@@ -117,14 +117,14 @@ public class ResultsScreen : MonoBehaviour
             _ => badSprite
         }) : badSprite;
         // Counters start at zero so the sequence can count up from that.
-        scoreTextBox.text = "[" + 0.ToString() + "]";
-        maxComboTextBox.text = "[" + 0.ToString() + "]";
-        accuracyTextBox.text = "[" + 0.0.ToString() + "]";
-        perfectTextBox.text = "[" + 0.ToString() + "]";
-        greatTextBox.text = "[" + 0.ToString() + "]";
-        goodTextBox.text = "[" + 0.ToString() + "]";
-        okTextBox.text = "[" + 0.ToString() + "]";
-        missTextBox.text = "[" + 0.ToString() + "]";
+        scoreTextBox.text = "[0]";
+        maxComboTextBox.text = "[0]";
+        accuracyTextBox.text = "[0]";
+        perfectTextBox.text = "[0]";
+        greatTextBox.text = "[0]";
+        goodTextBox.text = "[0]";
+        okTextBox.text = "[0]";
+        missTextBox.text = "[0]";
         // Rating and full-combo text start at zero scale and only appear when the sequence scales
         // them up.
         ratingTextBox.transform.localScale = Vector3.zero;
